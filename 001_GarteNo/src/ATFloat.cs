@@ -18,6 +18,7 @@ namespace GarteNo
     /// and Ok share 1, and False and Fail share 0.
     /// </summary>
     public const float Null = -1e10f;
+    public const float NullValue = Null;
     public const float True = 1.0f;
     public const float False = 0.0f;
     public const float Ok = 1.0f;

@@ -148,7 +148,7 @@ namespace GarteNo
 		public unsafe ATVar(ATArray a)
 		{
 			this = new ATVar();
-			if (a == null)
+			if ((object)a == null)
 				throw new System.InvalidCastException("Conversion to ATVar failed. No ATArray value exists to set ATVar array value.");
 			Type = ATVarType.Array;
 			// Only the host pointer is stored. The array data is shared with the ATArray, not
@@ -158,7 +158,7 @@ namespace GarteNo
 		public unsafe ATVar(ATArray a, bool allowNull)
 		{
 			this = new ATVar();
-			if (a == null)
+			if ((object)a == null)
 			{
 				// With allowNull, a missing array becomes the Null float instead of throwing.
 				if (allowNull)

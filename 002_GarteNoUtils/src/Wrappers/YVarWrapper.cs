@@ -347,9 +347,7 @@ namespace GarteNo.Utils.Wrappers
         {
             try
             {
-                // This text getter calls the numeric SecurityVarGetBT, not a text getter, so what
-                // it returns is whatever that numeric lookup gives.
-                return new ATVar(YVar.SecurityVarGetBT(args[0].GetString(), args[1].GetString()));
+                return new ATVar(YVar.SecurityVarGetTextBT(args[0].GetString(), args[1].GetString()));
             }
             catch
             {
