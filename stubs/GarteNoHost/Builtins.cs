@@ -38,6 +38,7 @@ namespace GarteNoHost
 			{ "IIF", a => Array(Enumerable.Range(0, HostFunctions.BarCount).Select(i => HostFunctions.IsTrue(At(a[0], i)) ? At(a[1], i) : At(a[2], i)).ToList()) },
 			{ "STRFORMAT", a => String(Format(Str(a[0]), a.Skip(1).ToArray())) },
 			{ "_TRACE", a => { Console.WriteLine("_TRACE: " + Str(a[0])); return default(ATVar); } },
+			{ "GETBACKTESTEROBJECT", a => BacktesterObject.Get() },
 		};
 
 		static readonly string[] drawing = { "PLOT", "GfxSetBkMode", "GfxSetTextAlign", "GfxSelectFont", "GfxSetTextColor", "GfxSetBkColor", "GfxTextOut", "GfxDrawText" };
@@ -114,6 +115,10 @@ namespace GarteNoHost
 				case ATVarType.String: return "\"" + HostFunctions.Text(v.Value.String) + "\"";
 				case ATVarType.Array:
 					return "[" + string.Join(" ", Enumerable.Range(0, HostFunctions.BarCount).Select(i => Number(v.Value.Array[i]))) + "]";
+				case ATVarType.Matrix:
+					int* size = (int*)v.Value.Matrix;
+					float* cells = (float*)(size + 2);
+					return "[" + size[0] + "x" + size[1] + ": " + string.Join(" ", Enumerable.Range(0, size[0] * size[1]).Select(i => Number(cells[i]))) + "]";
 				case ATVarType.None: return "None";
 				default: return v.Type + " 0x" + v.Value.Object.ToString("x");
 			}

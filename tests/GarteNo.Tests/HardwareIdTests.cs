@@ -11,7 +11,7 @@ namespace GarteNo.Tests
 			string dir = Run.TempDir();
 			string file = Path.Combine(dir, "out.txt");
 
-			var r = Run.Mono("HardwareId.exe", "-q \"" + file + "\"");
+			var r = Run.Mono(System.IO.Path.Combine(Run.Dir, "HardwareId.exe"), "-q \"" + file + "\"");
 
 			Assert.NotEqual(0, r.code);
 			Assert.Contains("LicenseException", r.stderr);
