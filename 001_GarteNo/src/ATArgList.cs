@@ -16,11 +16,6 @@ namespace GarteNo
 			this.args = args;
 		}
 
-		public int Count
-		{
-			get { return count; }
-		}
-
 		public ATVar this[int index]
 		{
 			get
