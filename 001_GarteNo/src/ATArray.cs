@@ -1428,7 +1428,7 @@ namespace GarteNo
       float *res;
 
       if (f == 0 || f == -1e+10f || float.IsNaN(f))
-        DotNetHostInterop.SetArrayToFloat(f, &res, a.length);
+        DotNetHostInterop.SetArrayToFloat(0f, &res, a.length);
       else
         DotNetHostInterop.BoolCopyArrayToArray(a.array, &res, a.length);
 
@@ -1539,8 +1539,8 @@ namespace GarteNo
     {
       float *res;
 
-      if (f != 0 || f == -1e+10f || float.IsNaN(f)) 
-        DotNetHostInterop.SetArrayToFloat(f, &res, a.length);
+      if (f != 0 && f != -1e+10f && !float.IsNaN(f)) 
+        DotNetHostInterop.SetArrayToFloat(1f, &res, a.length);
       else 
         DotNetHostInterop.BoolCopyArrayToArray(a.array, &res, a.length);
 
@@ -1594,9 +1594,9 @@ namespace GarteNo
       if (f == -1e+10f)
         res.Fill(-1e+10f);
       else
-        if (f == 1)
+        if (f != 0 && !float.IsNaN(f))
           for (int i = 0; i < a.length; i++) {
-            // With f equal to 1, each non-null element is inverted: non-zero becomes 0 and zero
+            // With a true f, each non-null element is inverted: non-zero becomes 0 and zero
             // becomes 1.
             if (a.array[i] == -1e+10f)
               res.array[i] = -1e+10f;
@@ -1607,7 +1607,7 @@ namespace GarteNo
           }
         else 
           for (int i = 0; i < a.length; i++) {
-            // Any other non-null f maps each non-null element to its truth value, 1 for non-zero
+            // A false f (0 or NaN) maps each non-null element to its truth value, 1 for non-zero
             // and 0 for zero.
             if (a.array[i] == -1e+10f)
               res.array[i] = -1e+10f;

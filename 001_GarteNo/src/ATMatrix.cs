@@ -172,6 +172,10 @@ namespace GarteNo
                 &matrixData,
                 bytes
                 );
+            if (matrixData == null)
+            {
+                throw new OutOfMemoryException();
+            }
             rows = matrix.rows;
             columns = matrix.columns;
             cells = matrix.cells;
@@ -280,9 +284,9 @@ namespace GarteNo
         {
             get
             {
-                // The unsigned comparison rejects negative and too-large row indexes with one
-                // test.
-                if ((uint)rows <= (uint)row)
+                // Negative and too-large indexes are rejected; a freed matrix has -1 rows and
+                // columns, so every index is.
+                if (row < 0 || rows <= row)
                 {
                     throw new IndexOutOfRangeException
                         (
@@ -290,7 +294,7 @@ namespace GarteNo
                         );
                 }
 
-                if ((uint)columns <= (uint)column)
+                if (column < 0 || columns <= column)
                 {
                     throw new IndexOutOfRangeException
                         (
@@ -304,7 +308,7 @@ namespace GarteNo
             }
             set
             {
-                if ((uint)rows <= (uint)row)
+                if (row < 0 || rows <= row)
                 {
                     throw new IndexOutOfRangeException
                         (
@@ -312,7 +316,7 @@ namespace GarteNo
                         );
                 }
 
-                if ((uint)columns <= (uint)column)
+                if (column < 0 || columns <= column)
                 {
                     throw new IndexOutOfRangeException
                         (
@@ -514,8 +518,12 @@ namespace GarteNo
         /// </returns>
         public static ATMatrix operator + (ATMatrix m1, ATMatrix m2)
         {
-            // No size check is made. m2 is indexed by m1's cell count, so both matrices must have
-            // the same dimensions.
+            // Both matrices must have the same dimensions, because m2 is indexed by m1's cell
+            // count.
+            if (m1.rows != m2.rows || m1.columns != m2.columns)
+            {
+                throw new InvalidCastException("Martices must have identical size.");
+            }
             ATMatrix result = new ATMatrix(m1);
             float* result1Values = result.values;
             float* result2Values = m2.values;
@@ -621,8 +629,11 @@ namespace GarteNo
         /// </returns>
         public static ATMatrix operator - (ATMatrix m1, ATMatrix m2)
         {
-            // Both matrices must have the same dimensions. m2 is read up to m1's cell count
-            // without a check.
+            // Both matrices must have the same dimensions. m2 is read up to m1's cell count.
+            if (m1.rows != m2.rows || m1.columns != m2.columns)
+            {
+                throw new InvalidCastException("Martices must have identical size.");
+            }
             ATMatrix result = new ATMatrix(m1);
             float* result1Values = result.values;
             float* result2Values = m2.values;
@@ -703,6 +714,10 @@ namespace GarteNo
         /// </returns>
         public static ATMatrix operator * (ATMatrix m1, ATMatrix m2)
         {
+            if (m1.rows != m2.rows || m1.columns != m2.columns)
+            {
+                throw new InvalidCastException("Martices must have identical size.");
+            }
             ATMatrix result = new ATMatrix(m1);
             float* result1Values = result.values;
             float* result2Values = m2.values;
@@ -809,6 +824,10 @@ namespace GarteNo
         {
             // Both matrices must have the same dimensions. A zero divisor cell follows IEEE float
             // rules.
+            if (m1.rows != m2.rows || m1.columns != m2.columns)
+            {
+                throw new InvalidCastException("Martices must have identical size.");
+            }
             ATMatrix result = new ATMatrix(m1);
             float* result1Values = result.values;
             float* result2Values = m2.values;

@@ -845,8 +845,8 @@ public static class AFMath
             // The 64-bit path has the same three-pass layout, and the result must match the 32-bit
             // path.
             int start = 0;
-            // This marks the leading run of marker values up to the first usable value.
-            while (start < result.length && (*pfIn == -1e10f))
+            // This marks the leading run of empty or NaN values up to the first usable value.
+            while (start < result.length && (*pfIn == -1e10f || float.IsNaN(*pfIn)))
             {
                 *pfOut = -1e10f;
                 ++start;
@@ -911,7 +911,7 @@ public static class AFMath
         }
         else
         {
-            if (number == -1e10f)
+            if (number == -1e10f || float.IsNaN(number))
             {
                 return -1e10f;
             }

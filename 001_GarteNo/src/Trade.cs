@@ -29,11 +29,11 @@ namespace GarteNo {
             }
         }
         /// <summary>
-        /// Two wrappers are equal when their hash codes match, and the hash comes from the host
-        /// Handle, so equality means "same host handle" rather than same wrapper instance.
+        /// Two wrappers are equal when their host Handles match, so equality means "same host
+        /// handle" rather than same wrapper instance.
         /// </summary>
         public override bool Equals(object obj) {
-            return ((obj is GarteNo.Trade) && (this.GetHashCode() == ((GarteNo.Trade) obj).GetHashCode()));
+            return ((obj is GarteNo.Trade) && (this.Handle == ((GarteNo.Trade) obj).Handle));
         }
         public override int GetHashCode() {
             // Hashing the Handle's string form costs a dispatch call on every Equals or

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using GarteNo.PlugIn.Protected;
 using Xunit;
@@ -32,6 +33,14 @@ namespace GarteNo.Tests
 			Assert.True(ComInvoker.GetDispId(backtester, "EnterTrade") > 0);
 			var e = Assert.Throws<InvalidOperationException>(() => ComInvoker.GetDispId(backtester, "EnterTrades"));
 			Assert.Equal("Invalid method name. 'GarteNoHost.BacktesterObject' type has no 'EnterTrades' method.", e.Message);
+		}
+
+		[Fact]
+		public void ANullArgumentCrossesAsAnEmptyVariant()
+		{
+			var r = Run.Host("--plugins \"" + Run.Dir + "\" --bars " + Run.Bars(Run.TempDir(), "ACME", Run.FiveDays), "call TestFindOpenPos\n");
+
+			Assert.Equal("no position", Run.Lines(r.stdout).Single());
 		}
 	}
 }

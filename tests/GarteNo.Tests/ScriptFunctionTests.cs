@@ -58,7 +58,7 @@ namespace GarteNo.Tests
 		{
 			var r = Run.Host("--plugins \"" + Run.Dir + "\" --bars " + Bars, "call TestArrays Close\n");
 
-			Assert.Equal("1 3 4 5 7; 0 0 0 1 1; 1 1 1 0 0; 0.5 1.5 0 0.5 1.5; 11.5 12.5 13 13.5 14.5; 7 7 0 0 0; 0 0 0 1 0; 3; 60; 13.5; 2.5",
+			Assert.Equal("1 3 4 5 7; 0 0 0 1 1; 1 1 1 0 0; 0.5 1.5 0 0.5 1.5; 11.5 12.5 13 13.5 14.5; 7 7 0 0 0; 0 0 0 1 0; 3; 60; 13.5; 2.5; 1 1 1 1 1; 0 0 0 0 0; 1 1 1 0 0",
 				Run.Lines(r.stdout).Single());
 		}
 
@@ -67,7 +67,7 @@ namespace GarteNo.Tests
 		{
 			var r = Run.Host("--plugins \"" + Run.Dir + "\" --bars " + Bars, "call TestMatrix 1\ncall TestValues\n");
 
-			Assert.Equal(new[] { "[2x3: 3 3 3 3 3 11]", "32 -1E+10 1 text AB None no string no char" }, Run.Lines(r.stdout));
+			Assert.Equal(new[] { "[2x3: 3 3 3 3 3 11]", "32 -1E+10 1 text AB None no string no char no sum" }, Run.Lines(r.stdout));
 		}
 
 		[Fact]

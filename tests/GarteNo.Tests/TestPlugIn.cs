@@ -40,7 +40,8 @@ namespace GarteNo.Tests
 			foreach (float value in close)
 				sum += value;
 			return string.Join("; ", Text((close - 10f) * 2f), Text(close > 12f), Text(!(close > 12f) | (close == 10.5f)), Text(close % 2f),
-				Text(copy), Text(filled), Text(leading), firstValid, sum, close.ToString(), new ATFloat(2.5f).ToString());
+				Text(copy), Text(filled), Text(leading), firstValid, sum, close.ToString(), new ATFloat(2.5f).ToString(),
+				Text(5f | (close > 12f)), Text(-1e10f & close), Text((close > 12f) ^ 2f));
 		}
 
 		[ABMethod]
@@ -65,6 +66,7 @@ namespace GarteNo.Tests
 			};
 			try { new ATVar(1f).GetString(); } catch (InvalidCastException) { results.Add("no string"); }
 			try { new ATVar((object)'c'); } catch (InvalidCastException) { results.Add("no char"); }
+			try { ATMatrix sum = new ATMatrix(2, 3, 1f) + new ATMatrix(1, 2, 1f); } catch (InvalidCastException) { results.Add("no sum"); }
 			return string.Join(" ", results);
 		}
 
@@ -72,6 +74,12 @@ namespace GarteNo.Tests
 		public static void TestShowException(string message)
 		{
 			YException.Show(new ApplicationException(message));
+		}
+
+		[ABMethod]
+		public static string TestFindOpenPos()
+		{
+			return AFTools.GetBacktesterObject().FindOpenPos(null) == null ? "no position" : "position";
 		}
 
 		static string Text(ATArray array)

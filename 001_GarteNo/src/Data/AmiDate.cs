@@ -232,6 +232,11 @@ namespace GarteNo.Data
                     // future-flag fields. So marking end-of-day also clears IsFuture.
                     Date &= ~0x0000000003FFFFFFul;
                 }
+                else
+                {
+                    // Clearing end-of-day leaves the instant at 00:00:00 of its day.
+                    Date &= ~(HourMask | MinMask | SecMask);
+                }
             }
             get
             {

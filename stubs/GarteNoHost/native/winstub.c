@@ -12,6 +12,8 @@
 
 #define QUEUE_SIZE 1024
 #define VT_BSTR 8
+#define VT_DISPATCH 9
+#define VT_UNKNOWN 13
 
 typedef struct { void *hwnd; unsigned int msg; } posted_message;
 
@@ -78,6 +80,8 @@ unsigned int VariantClear(void *variant)
 	void **value = (void **)((char *)variant + 8);
 	if (vt == VT_BSTR && *value != NULL)
 		mono_free_bstr(*value);
+	else if ((vt == VT_DISPATCH || vt == VT_UNKNOWN) && *value != NULL)
+		(*(unsigned int (***)(void *))*value)[2](*value); /* IUnknown::Release */
 	memset(variant, 0, 16);
 	return 0;
 }
