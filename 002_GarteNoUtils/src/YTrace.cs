@@ -101,10 +101,8 @@ namespace GarteNo.Utils
             string ids = string.Empty;
             if (ident && shift > 0)
             {
-                // Math.Max makes the width at least 24 spaces once any nesting exists; for
-                // example, a depth of 1 or 3 both give 24 spaces, and only depths above 24 add
-                // more.
-                ids = string.Empty.PadRight(((int)Math.Max(shift, 24)), ' ');
+                // One space per level of nesting, at most 24.
+                ids = string.Empty.PadRight(((int)Math.Min(shift, 24)), ' ');
             }
 
             // Each line carries the formula name, chart id and last close price; the last bar is

@@ -1,7 +1,9 @@
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Xml;
 using GarteNo.Data;
+using GarteNo.Utils.Data.DataSourceOffline;
 using Xunit;
 
 namespace GarteNo.Tests
@@ -84,6 +86,51 @@ namespace GarteNo.Tests
 
 			Assert.Equal(2, quotes.lastValid);
 			Assert.Equal(new[] { 21f, 30f, 40f }, new[] { buffer[0].Close, buffer[1].Close, buffer[2].Close });
+		}
+
+		[Fact]
+		public unsafe void AReloadedDatabaseFetchesItsTickersAgain()
+		{
+			Quotation* buffer = stackalloc Quotation[3];
+			QuotationArray quotes = new QuotationArray { array = buffer, length = 3, lastValid = -1 };
+			PluginNotification loaded = new PluginNotification { reason = Reason.DatabaseLoaded };
+			CountingSource source = new CountingSource();
+			source.Notify(ref loaded);
+
+			Assert.True(Fetch(source, ref quotes, 1));
+			source.Notify(ref loaded);
+
+			Assert.True(Fetch(source, ref quotes, 2));
+			Assert.Equal(new[] { 1f, 2f }, new[] { buffer[0].Close, buffer[1].Close });
+		}
+
+		/// <summary>
+		/// Asks for AAA as the host does, until the buffer holds the given number of bars.
+		/// </summary>
+		static bool Fetch(DataSourceOffline source, ref QuotationArray quotes, int bars)
+		{
+			for (int i = 0; i < 100 && quotes.lastValid + 1 < bars; i++)
+			{
+				source.GetQuotesEx("AAA", ref quotes);
+				Thread.Sleep(50);
+			}
+			return quotes.lastValid + 1 == bars;
+		}
+
+		/// <summary>
+		/// Gives one bar per fetch, on the next day.
+		/// </summary>
+		class CountingSource : DataSourceOffline
+		{
+			int fetched;
+
+			public CountingSource() : base("") { }
+
+			public override void Ticker_GetQuotes(TickerData tickerData)
+			{
+				fetched++;
+				tickerData.Quotes.Add(Bar(fetched, fetched));
+			}
 		}
 
 		static Quotation Bar(int day, float close)

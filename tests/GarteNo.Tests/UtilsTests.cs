@@ -68,7 +68,7 @@ namespace GarteNo.Tests
 			{
 				"_TRACE:  ACME 7 13.5: one",
 				"_TRACE:  ACME 7 13.5: Call begin: f",
-				"_TRACE:  ACME 7 13.5: " + new string(' ', 24) + "nested",
+				"_TRACE:  ACME 7 13.5:  nested",
 				"_TRACE:  ACME 7 13.5: flat",
 				"_TRACE:  ACME 7 13.5: Call end: f",
 				"_TRACE:  ACME 7 13.5: Assert: fails",

@@ -186,10 +186,10 @@ namespace GarteNo.Utils.Data.DataSourceOffline
                     case Reason.DatabaseLoaded:
                         lock (this.queueGetQuotes)
                         {
-                            // Drops tickers still waiting from the old database. They stay
-                            // registered with status Queued, so no later request queues them
-                            // again.
+                            // Drops tickers still waiting from the old database, and forgets every
+                            // ticker, so the next request for one queues it again.
                             this.queueGetQuotes.Clear();
+                            this.Tickers = new TickerDataCollection();
                             this.manualResetEvent.Set();
                         }
 
@@ -298,7 +298,13 @@ namespace GarteNo.Utils.Data.DataSourceOffline
                         // 100 ms.
                         if (this.lastNotificationTime.AddSeconds(1) < DateTime.Now)
                         {
-                            this.manualResetEvent.Reset();
+                            // Reset under the lock the host enqueues under, and only while the
+                            // queue is still empty, so a ticker queued meanwhile keeps its signal.
+                            lock (this.queueGetQuotes)
+                            {
+                                if (this.queueGetQuotes.Count == 0)
+                                    this.manualResetEvent.Reset();
+                            }
                             DataSourceBase.NotifyQuotesUpdate();
                         }
                         else
