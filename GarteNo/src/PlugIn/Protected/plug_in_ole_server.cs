@@ -48,15 +48,15 @@ public interface IAutomationDispatch
 /// </summary>
 [SuppressUnmanagedCodeSecurity]
 [UnmanagedFunctionPointer(CallingConvention.Winapi)]
-internal unsafe delegate void StockFieldCallback([In] float** values, [In] int* count, [In] StockField field);
+internal unsafe delegate void GetStockArrayDelegate([In] float** values, [In] int* count, [In] StockField field);
 
 [SuppressUnmanagedCodeSecurity]
 [UnmanagedFunctionPointer(CallingConvention.Winapi)]
-internal unsafe delegate void VariableLookupCallback([In] byte* name, [In] ATVar variable);
+internal unsafe delegate void SetVariableDelegate([In] byte* name, [In] ATVar variable);
 
 /// <summary>
 /// Results are written through result and count, so the caller owns and sizes those buffers.
 /// </summary>
 [SuppressUnmanagedCodeSecurity]
 [UnmanagedFunctionPointer(CallingConvention.Winapi)]
-internal unsafe delegate void VariableArrayCallback([In] ATVar* result, [In] int* count, [In] byte* name, [In] int argumentCount, [In] ATVar* arguments);
+internal unsafe delegate void CallFunctionAndSizeDelegate([In] ATVar* result, [In] int* count, [In] byte* name, [In] int argumentCount, [In] ATVar* arguments);
