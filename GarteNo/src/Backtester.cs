@@ -14,13 +14,13 @@ namespace GarteNo
         }
 
         /// <summary>
-        /// The object must implement IAutomationDispatch, otherwise the cast throws
+        /// The object must implement IDispatch, otherwise the cast throws
         /// InvalidCastException. The first instance built looks up and caches the dispatch ids in
         /// static fields shared by all later instances.
         /// </summary>
         internal Backtester(Object BacktesterObject)
         {
-            backtester = (IAutomationDispatch)BacktesterObject;
+            backtester = (IDispatch)BacktesterObject;
 
             // Only dispIdAddCustomMetric starts at -1, so it alone marks whether the lookup has
             // run. Keep it as the first id assigned, or instances built before the block finishes
@@ -661,7 +661,7 @@ namespace GarteNo
         static int dispIdGetNextSignal;
         static int dispIdGetNextTrade;
         static int dispIdGetNextOpenPos;
-        IAutomationDispatch backtester;
+        IDispatch backtester;
 
         #endregion
     }

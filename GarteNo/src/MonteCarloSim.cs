@@ -16,7 +16,7 @@ namespace GarteNo
 		internal MonteCarloSim(object signalObject)
 		{
 			
-			monteCarloSim = (IAutomationDispatch) signalObject;
+			monteCarloSim = (IDispatch) signalObject;
 			// The dispatch id is looked up once per process and cached in a static, so every later
 			// instance reuses it without another name lookup.
 			if ( dispIdGetValue == -1 ) 
@@ -32,7 +32,7 @@ namespace GarteNo
 		}
 
 		
-		IAutomationDispatch monteCarloSim;
+		IDispatch monteCarloSim;
 		static int dispIdGetValue = -1;
 		
 	}

@@ -19,7 +19,7 @@ namespace GarteNo
         /// </summary>
         internal Signal(Object signalObject)
         {
-            signal = (IAutomationDispatch)signalObject;
+            signal = (IDispatch)signalObject;
 
             if (dispIdIsEntry == -1)
             {
@@ -214,7 +214,7 @@ namespace GarteNo
         static int dispIdIsExit;
         static int dispIdIsLong;
         static int dispIdIsScale;
-        IAutomationDispatch signal;
+        IDispatch signal;
 
         #endregion
     }

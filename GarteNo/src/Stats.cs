@@ -70,7 +70,7 @@ namespace GarteNo
         /// </summary>
         internal Stats(Object statisticsObject)
         {
-            stats = (IAutomationDispatch)statisticsObject;
+            stats = (IDispatch)statisticsObject;
             if (dispId == -1)
             {
                 dispId = ComInvoker.GetDispId(stats, "GetValue");
@@ -93,6 +93,6 @@ namespace GarteNo
             return Convert.ToSingle(result);
         }
 
-        IAutomationDispatch stats;
+        IDispatch stats;
     }
 }

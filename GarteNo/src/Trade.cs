@@ -9,7 +9,7 @@ namespace GarteNo {
         private Trade() {
         }
         internal Trade(object tradeObject) {
-            trade = (GarteNo.PlugIn.Protected.IAutomationDispatch) tradeObject;
+            trade = (GarteNo.PlugIn.Protected.IDispatch) tradeObject;
             // Dispatch ids are cached in static fields shared by every instance, and the first
             // instance built fills them; dispIdAddCustomMetric starting at -1 marks the cache as
             // empty, so it is set last in meaning and checked first.
@@ -297,7 +297,7 @@ namespace GarteNo {
                 return System.Convert.ToString(retVal);
             }
         }
-        private GarteNo.PlugIn.Protected.IAutomationDispatch trade;
+        private GarteNo.PlugIn.Protected.IDispatch trade;
         /// <summary>
         /// Only this field starts at -1; the others default to zero and are meaningful only after
         /// the constructor has filled them.

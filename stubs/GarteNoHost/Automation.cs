@@ -11,7 +11,7 @@ using GarteNo.PlugIn.Protected;
 namespace GarteNoHost
 {
 	[ComVisible(true)]
-	public abstract class Automation : IAutomationDispatch
+	public abstract class Automation : IDispatch
 	{
 		const int DISP_E_MEMBERNOTFOUND = unchecked((int)0x80020003);
 		const int DISP_E_UNKNOWNNAME = unchecked((int)0x80020006);

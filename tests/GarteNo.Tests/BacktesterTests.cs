@@ -28,7 +28,7 @@ namespace GarteNo.Tests
 		public void AnUnknownMemberNameFailsTheDispatchIdLookup()
 		{
 			Type type = Assembly.LoadFrom(Path.Combine(Run.HostDir, "GarteNoHost.exe")).GetType("GarteNoHost.BacktesterObject");
-			IAutomationDispatch backtester = (IAutomationDispatch)Activator.CreateInstance(type);
+			IDispatch backtester = (IDispatch)Activator.CreateInstance(type);
 
 			Assert.True(ComInvoker.GetDispId(backtester, "EnterTrade") > 0);
 			var e = Assert.Throws<InvalidOperationException>(() => ComInvoker.GetDispId(backtester, "EnterTrades"));

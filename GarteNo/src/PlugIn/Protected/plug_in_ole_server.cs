@@ -12,7 +12,7 @@ namespace GarteNo.PlugIn.Protected;
 /// </summary>
 [Guid("00020400-0000-0000-c000-000000000046")]
 [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-public interface IAutomationDispatch
+public interface IDispatch
 {
     int GetTypeInfoCount();
 
