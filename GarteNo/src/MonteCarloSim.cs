@@ -13,10 +13,10 @@ namespace GarteNo
 			
 		}
 
-		internal MonteCarloSim(object signalObject)
+		internal MonteCarloSim(object monteCarloSimObject)
 		{
 			
-			monteCarloSim = (IDispatch) signalObject;
+			monteCarloSim = (IDispatch) monteCarloSimObject;
 			// The dispatch id is looked up once per process and cached in a static, so every later
 			// instance reuses it without another name lookup.
 			if ( dispIdGetValue == -1 ) 
