@@ -202,7 +202,7 @@ namespace GarteNo
 
                 default :
                     // An unknown format returns this sentinel rather than throwing.
-                    return -1E10f ;
+                    return ATFloat.Null ;
             }
         }
     

@@ -85,17 +85,17 @@ namespace GarteNo
             // The two-colour form reuses topColor as the title background. miny and maxy get
             // -1e10f, the same value the short overloads in this class pass whenever a min or max
             // is left out.
-            SetChartBkGradientFill(topColor, bottomColor, topColor, -1e10f, -1e10f);
+            SetChartBkGradientFill(topColor, bottomColor, topColor, ATFloat.Null, ATFloat.Null);
         }
 
         public static void SetChartBkGradientFill(float topColor, float bottomColor, float titleBkColor)
         {
             // The title colour is given, while miny and maxy fall back to -1e10f.
-            SetChartBkGradientFill(topColor, bottomColor, titleBkColor, -1e10f, -1e10f);
+            SetChartBkGradientFill(topColor, bottomColor, titleBkColor, ATFloat.Null, ATFloat.Null);
         }
         public static void SetChartBkGradientFill(float topColor, float bottomColor, float titleBkColor, float miny) {
             // Only maxy is left out and gets -1e10f.
-            SetChartBkGradientFill(topColor, bottomColor, titleBkColor, miny, -1e10f);
+            SetChartBkGradientFill(topColor, bottomColor, titleBkColor, miny, ATFloat.Null);
         }
         /// <summary>
         /// This float overload is the only one that calls the host for the background gradient.
@@ -123,18 +123,18 @@ namespace GarteNo
         {
             // Color values are cast to float so they reach the same float overload. As in the
             // float two-colour form, topColor doubles as the title background.
-            SetChartBkGradientFill((float)topColor, (float)bottomColor, (float)topColor, -1e10f, -1e10f);
+            SetChartBkGradientFill((float)topColor, (float)bottomColor, (float)topColor, ATFloat.Null, ATFloat.Null);
         }
 
         public static void SetChartBkGradientFill(Color topColor, Color bottomColor, Color titleBkColor)
         {
             // The colours are cast to float; miny and maxy default to -1e10f.
-            SetChartBkGradientFill((float)topColor, (float)bottomColor, (float)titleBkColor, -1e10f, -1e10f);
+            SetChartBkGradientFill((float)topColor, (float)bottomColor, (float)titleBkColor, ATFloat.Null, ATFloat.Null);
         }
 
         public static void SetChartBkGradientFill(Color topColor, Color bottomColor, Color titleBkColor, float miny)
         {
-            SetChartBkGradientFill((float)topColor, (float)bottomColor, (float)titleBkColor, miny, -1e10f);
+            SetChartBkGradientFill((float)topColor, (float)bottomColor, (float)titleBkColor, miny, ATFloat.Null);
         }
 
         public static void SetChartBkGradientFill(Color topColor, Color bottomColor, Color titleBkColor, float miny, float maxy)
@@ -313,7 +313,7 @@ namespace GarteNo
         {
             // An omitted baseLine is -1e10f, the same value used elsewhere here for an omitted
             // level.
-            SetGradientFill(topColor, bottomColor, -1e10f, Color.Default);
+            SetGradientFill(topColor, bottomColor, ATFloat.Null, Color.Default);
         }
 
         public static void SetGradientFill(float topColor, float bottomColor, float baseLine, float baseLineColor)
@@ -331,7 +331,7 @@ namespace GarteNo
         public static void SetGradientFill(float topColor, float bottomColor)
         {
             // With only the two colours given, baseLine is -1e10f and baseLineColor is -1f.
-            SetGradientFill(topColor, bottomColor, -1e10f, -1f);
+            SetGradientFill(topColor, bottomColor, ATFloat.Null, -1f);
         }
 
         public static void GfxArc(float x1, float y1, float x2, float y2, float x3, float y3, float x4, float y4)
@@ -734,20 +734,20 @@ namespace GarteNo
         public static void Plot(ATArray array, string plotName, float color, float style, float min)
         {
             // min is given and max defaults to -1e10f.
-            Plot(array, plotName, color, style, min, -1e10f, 0f, 0f, 1f);
+            Plot(array, plotName, color, style, min, ATFloat.Null, 0f, 0f, 1f);
         }
 
         public static void Plot(ATArray array, string plotName, float color, float style)
         {
             // min and max both default to -1e10f.
-            Plot(array, plotName, color, style, -1e10f, -1e10f, 0f, 0f, 1f);
+            Plot(array, plotName, color, style, ATFloat.Null, ATFloat.Null, 0f, 0f, 1f);
         }
 
         public static void Plot(ATArray array, string plotName, float color)
         {
             // With only a float colour, style is 1f. The ATArray-colour overload uses Style.Line
             // instead.
-            Plot(array, plotName, color, 1f, -1e10f, -1e10f, 0f, 0f, 1f);
+            Plot(array, plotName, color, 1f, ATFloat.Null, ATFloat.Null, 0f, 0f, 1f);
         }
 
         // Color, Style enum versions
@@ -776,13 +776,13 @@ namespace GarteNo
 
         public static void Plot(ATArray array, string plotName, Color color, Style style)
         {
-            Plot(array, plotName, (float)color, (float)style, -1e10f, -1e10f, 0f, 0f, 1f);
+            Plot(array, plotName, (float)color, (float)style, ATFloat.Null, ATFloat.Null, 0f, 0f, 1f);
         }
 
         public static void Plot(ATArray array, string plotName, Color color)
         {
             // With only a Color, style is 1f, not Style.Line.
-            Plot(array, plotName, (float)color, 1f, -1e10f, -1e10f, 0f, 0f, 1f);
+            Plot(array, plotName, (float)color, 1f, ATFloat.Null, ATFloat.Null, 0f, 0f, 1f);
         }
 
         // ATArray color versions
@@ -819,13 +819,13 @@ namespace GarteNo
 
         public static void Plot(ATArray array, string plotName, ATArray color, float style, float min)
         {
-            Plot(array, plotName, color, style, min, -1e10f, 0f, 0f, 1f);
+            Plot(array, plotName, color, style, min, ATFloat.Null, 0f, 0f, 1f);
         }
 
         public static void Plot(ATArray array, string plotName, ATArray color, float style)
         {
             // min and max default to -1e10f; xShift and zOrder are 0; width is 1.
-            Plot(array, plotName, color, style, -1e10f, -1e10f, 0f, 0f, 1f);
+            Plot(array, plotName, color, style, ATFloat.Null, ATFloat.Null, 0f, 0f, 1f);
         }
 
         // Color, Style enum ATArray color versions
@@ -853,14 +853,14 @@ namespace GarteNo
 
         public static void Plot(ATArray array, string plotName, ATArray color, Style style)
         {
-            Plot(array, plotName, color, (float)style, -1e10f, -1e10f, 0f, 0f, 1f);
+            Plot(array, plotName, color, (float)style, ATFloat.Null, ATFloat.Null, 0f, 0f, 1f);
         }
 
         public static void Plot(ATArray array, string plotName, ATArray color)
         {
             // With only an array colour, Style.Line is the default style. This resolves to the
             // ATArray/Style overload, which casts it to float.
-            Plot(array, plotName, color, Style.Line, -1e10f, -1e10f, 0f, 0f, 1f);
+            Plot(array, plotName, color, Style.Line, ATFloat.Null, ATFloat.Null, 0f, 0f, 1f);
         }
 
         public static void PlotForeign(string ticker, string plotName, float color, float style, float min, float max, float xShift, float zOrder, float width)
@@ -894,18 +894,18 @@ namespace GarteNo
 
         public static void PlotForeign(string ticker, string plotName, float color, float style, float min)
         {
-            PlotForeign(ticker, plotName, color, style, min, -1e10f, 0f, 0f, 1f);
+            PlotForeign(ticker, plotName, color, style, min, ATFloat.Null, 0f, 0f, 1f);
         }
 
         public static void PlotForeign(string ticker, string plotName, float color, float style)
         {
-            PlotForeign(ticker, plotName, color, style, -1e10f, -1e10f, 0f, 0f, 1f);
+            PlotForeign(ticker, plotName, color, style, ATFloat.Null, ATFloat.Null, 0f, 0f, 1f);
         }
 
         public static void PlotForeign(string ticker, string plotName, float color)
         {
             // With only a float colour, style is 1f.
-            PlotForeign(ticker, plotName, color, 1f, -1e10f, -1e10f, 0f, 0f, 1f);
+            PlotForeign(ticker, plotName, color, 1f, ATFloat.Null, ATFloat.Null, 0f, 0f, 1f);
         }
 
         // Color, Style versions
@@ -933,14 +933,14 @@ namespace GarteNo
 
         public static void PlotForeign(string ticker, string plotName, Color color, Style style)
         {
-            PlotForeign(ticker, plotName, (float)color, (float)style, -1e10f, -1e10f, 0f, 0f, 1f);
+            PlotForeign(ticker, plotName, (float)color, (float)style, ATFloat.Null, ATFloat.Null, 0f, 0f, 1f);
         }
 
         public static void PlotForeign(string ticker, string plotName, Color color)
         {
             // color stays a Color, so passing Style.Line selects the Color/Style overload, which
             // casts both to float.
-            PlotForeign(ticker, plotName, color, Style.Line, -1e10f, -1e10f, 0f, 0f, 1f);
+            PlotForeign(ticker, plotName, color, Style.Line, ATFloat.Null, ATFloat.Null, 0f, 0f, 1f);
         }
 
         // ATArray color versions
@@ -974,12 +974,12 @@ namespace GarteNo
 
         public static void PlotForeign(string ticker, string plotName, ATArray color, float style, float min)
         {
-            PlotForeign(ticker, plotName, color, style, min, -1e10f, 0f, 0f, 1f);
+            PlotForeign(ticker, plotName, color, style, min, ATFloat.Null, 0f, 0f, 1f);
         }
 
         public static void PlotForeign(string ticker, string plotName, ATArray color, float style)
         {
-            PlotForeign(ticker, plotName, color, style, -1e10f, -1e10f, 0f, 0f, 1f);
+            PlotForeign(ticker, plotName, color, style, ATFloat.Null, ATFloat.Null, 0f, 0f, 1f);
         }
 
         // Color, Style enum versions
@@ -1007,13 +1007,13 @@ namespace GarteNo
 
         public static void PlotForeign(string ticker, string plotName, ATArray color, Style style)
         {
-            PlotForeign(ticker, plotName, color, (float)style, -1e10f, -1e10f, 0f, 0f, 1f);
+            PlotForeign(ticker, plotName, color, (float)style, ATFloat.Null, ATFloat.Null, 0f, 0f, 1f);
         }
 
         public static void PlotForeign(string ticker, string plotName, ATArray color)
         {
             // With only an array colour, Style.Line is the default.
-            PlotForeign(ticker, plotName, color, Style.Line, -1e10f, -1e10f, 0f, 0f, 1f);
+            PlotForeign(ticker, plotName, color, Style.Line, ATFloat.Null, ATFloat.Null, 0f, 0f, 1f);
         }
 
         /// <param name="level">GridLevel - PlotGrid can draw a horizontal line at an arbitrary level in the chart window. If PlotGrid function is called once, GarteNo does not draw standard grid. If PlotGrid is called twice, GarteNo draws custom grid only and does not draw standard grid.
@@ -1112,18 +1112,18 @@ namespace GarteNo
 
         public static void PlotOHLC(ATArray open, ATArray high, ATArray low, ATArray close, string plotName, float color, float style, float min)
         {
-            PlotOHLC(open, high, low, close, plotName, color, style, min, -1e10f, 0f, 0f, 1f);
+            PlotOHLC(open, high, low, close, plotName, color, style, min, ATFloat.Null, 0f, 0f, 1f);
         }
 
         public static void PlotOHLC(ATArray open, ATArray high, ATArray low, ATArray close, string plotName, float color, float style)
         {
-            PlotOHLC(open, high, low, close, plotName, color, style, -1e10f, -1e10f, 0f, 0f, 1f);
+            PlotOHLC(open, high, low, close, plotName, color, style, ATFloat.Null, ATFloat.Null, 0f, 0f, 1f);
         }
 
         public static void PlotOHLC(ATArray open, ATArray high, ATArray low, ATArray close, string plotName, float color)
         {
             // With only a float colour, style is 1f.
-            PlotOHLC(open, high, low, close, plotName, color, 1f, -1e10f, -1e10f, 0f, 0f, 1f);
+            PlotOHLC(open, high, low, close, plotName, color, 1f, ATFloat.Null, ATFloat.Null, 0f, 0f, 1f);
         }
 
         // Color, Style versions
@@ -1151,14 +1151,14 @@ namespace GarteNo
 
         public static void PlotOHLC(ATArray open, ATArray high, ATArray low, ATArray close, string plotName, Color color, Style style)
         {
-            PlotOHLC(open, high, low, close, plotName, (float)color, (float)style, -1e10f, -1e10f, 0f, 0f, 1f);
+            PlotOHLC(open, high, low, close, plotName, (float)color, (float)style, ATFloat.Null, ATFloat.Null, 0f, 0f, 1f);
         }
 
         public static void PlotOHLC(ATArray open, ATArray high, ATArray low, ATArray close, string plotName, Color color)
         {
             // color stays a Color, so Style.Line selects the Color/Style overload, which casts
             // both.
-            PlotOHLC(open, high, low, close, plotName, color, Style.Line, -1e10f, -1e10f, 0f, 0f, 1f);
+            PlotOHLC(open, high, low, close, plotName, color, Style.Line, ATFloat.Null, ATFloat.Null, 0f, 0f, 1f);
         }
 
         // ATArray color versions
@@ -1192,12 +1192,12 @@ namespace GarteNo
 
         public static void PlotOHLC(ATArray open, ATArray high, ATArray low, ATArray close, string plotName, ATArray color, float style, float min)
         {
-            PlotOHLC(open, high, low, close, plotName, color, style, min, -1e10f, 0f, 0f, 1f);
+            PlotOHLC(open, high, low, close, plotName, color, style, min, ATFloat.Null, 0f, 0f, 1f);
         }
 
         public static void PlotOHLC(ATArray open, ATArray high, ATArray low, ATArray close, string plotName, ATArray color, float style)
         {
-            PlotOHLC(open, high, low, close, plotName, color, style, -1e10f, -1e10f, 0f, 0f, 1f);
+            PlotOHLC(open, high, low, close, plotName, color, style, ATFloat.Null, ATFloat.Null, 0f, 0f, 1f);
         }
 
         // Color, Style enum ATArray color versions
@@ -1225,13 +1225,13 @@ namespace GarteNo
 
         public static void PlotOHLC(ATArray open, ATArray high, ATArray low, ATArray close, string plotName, ATArray color, Style style)
         {
-            PlotOHLC(open, high, low, close, plotName, color, (float)style, -1e10f, -1e10f, 0f, 0f, 1f);
+            PlotOHLC(open, high, low, close, plotName, color, (float)style, ATFloat.Null, ATFloat.Null, 0f, 0f, 1f);
         }
 
         public static void PlotOHLC(ATArray open, ATArray high, ATArray low, ATArray close, string plotName, ATArray color)
         {
             // With only an array colour, Style.Line is the default.
-            PlotOHLC(open, high, low, close, plotName, color, Style.Line, -1e10f, -1e10f, 0f, 0f, 1f);
+            PlotOHLC(open, high, low, close, plotName, color, Style.Line, ATFloat.Null, ATFloat.Null, 0f, 0f, 1f);
         }
 
         /// <summary>
@@ -1293,14 +1293,14 @@ namespace GarteNo
         {
             // yLevel defaults to -1e10f, and because that is a float the scalar-yLevel overload is
             // chosen. offset is -12 and xShift is 0.
-            PlotShapes(shape, color, layer, -1e10f, -12, 0);
+            PlotShapes(shape, color, layer, ATFloat.Null, -12, 0);
         }
 
         public static void PlotShapes(ATArray shape, ATArray color)
         {
             // With only shape and colour, layer is 0, yLevel is -1e10f, offset is -12 and xShift
             // is 0.
-            PlotShapes(shape, color, 0, -1e10f, -12, 0);
+            PlotShapes(shape, color, 0, ATFloat.Null, -12, 0);
         }
 
         //Color versions
@@ -1347,14 +1347,14 @@ namespace GarteNo
 
         public static void PlotShapes(ATArray shape, Color color, float layer)
         {
-            PlotShapes(shape, color, layer, -1e10f, -12, 0);
+            PlotShapes(shape, color, layer, ATFloat.Null, -12, 0);
         }
 
         public static void PlotShapes(ATArray shape, Color color)
         {
             // These are the same defaults as the ATArray-colour form: layer 0, yLevel -1e10f,
             // offset -12, xShift 0.
-            PlotShapes(shape, color, 0, -1e10f, -12, 0);
+            PlotShapes(shape, color, 0, ATFloat.Null, -12, 0);
         }
 
         //float color versions
@@ -1406,12 +1406,12 @@ namespace GarteNo
 
         public static void PlotShapes(ATArray shape, float color, float layer)
         {
-            PlotShapes(shape, color, layer, -1e10f, -12, 0);
+            PlotShapes(shape, color, layer, ATFloat.Null, -12, 0);
         }
 
         public static void PlotShapes(ATArray shape, float color)
         {
-            PlotShapes(shape, color, 0, -1e10f, -12, 0);
+            PlotShapes(shape, color, 0, ATFloat.Null, -12, 0);
         }
 
         /// <param name="text">Arbitrary text string</param>

@@ -27,9 +27,9 @@ public static class AFMath
     {
         // The marker value -1e10 must be caught before Math.Abs, which would otherwise turn it
         // into a large positive price.
-        if (number == -1e10f || float.IsNaN(number))
+        if (number == ATFloat.Null || float.IsNaN(number))
         {
-            return -1e10f;
+            return ATFloat.Null;
         }
         else
         {
@@ -53,9 +53,9 @@ public static class AFMath
         {
             // The marker and NaN both become the marker, so downstream code only has one empty
             // value to test for.
-            if (*pfIn == -1e10f || float.IsNaN(*pfIn))
+            if (*pfIn == ATFloat.Null || float.IsNaN(*pfIn))
             {
-                *pfOut = -1e10f;
+                *pfOut = ATFloat.Null;
             }
             else
             {
@@ -73,9 +73,9 @@ public static class AFMath
     /// </summary>
     public static float Acos(float number)
     {
-        if (number == -1e10f || float.IsNaN(number))
+        if (number == ATFloat.Null || float.IsNaN(number))
         {
-            return -1e10f;
+            return ATFloat.Null;
         }
         else
         {
@@ -93,9 +93,9 @@ public static class AFMath
 
         for (int i = 0; i < result.length; i++)
         {
-            if (*pfIn == -1e10f || float.IsNaN(*pfIn))
+            if (*pfIn == ATFloat.Null || float.IsNaN(*pfIn))
             {
-                *pfOut = -1e10f;
+                *pfOut = ATFloat.Null;
             }
             else
             {
@@ -112,9 +112,9 @@ public static class AFMath
     /// </summary>
     public static float Asin(float number)
     {
-        if (number == -1e10f || float.IsNaN(number))
+        if (number == ATFloat.Null || float.IsNaN(number))
         {
-            return -1e10f;
+            return ATFloat.Null;
         }
         else
         {
@@ -132,9 +132,9 @@ public static class AFMath
 
         for (int i = 0; i < result.length; i++)
         {
-            if (*pfIn == -1e10f || float.IsNaN(*pfIn))
+            if (*pfIn == ATFloat.Null || float.IsNaN(*pfIn))
             {
-                *pfOut = -1e10f;
+                *pfOut = ATFloat.Null;
             }
             else
             {
@@ -151,9 +151,9 @@ public static class AFMath
     /// </summary>
     public static float Atan(float number)
     {
-        if (number == -1e10f || float.IsNaN(number))
+        if (number == ATFloat.Null || float.IsNaN(number))
         {
-            return -1e10f;
+            return ATFloat.Null;
         }
         else
         {
@@ -198,9 +198,9 @@ public static class AFMath
 
         for (int i = 0; i < result.length; i++)
         {
-            if (*pfIn == -1e10f || float.IsNaN(*pfIn))
+            if (*pfIn == ATFloat.Null || float.IsNaN(*pfIn))
             {
-                *pfOut = -1e10f;
+                *pfOut = ATFloat.Null;
             }
             else
             {
@@ -217,9 +217,9 @@ public static class AFMath
     /// </summary>
     public static float Ceil(float number)
     {
-        if (number == -1e10f || float.IsNaN(number))
+        if (number == ATFloat.Null || float.IsNaN(number))
         {
-            return -1e10f;
+            return ATFloat.Null;
         }
         else
         {
@@ -237,9 +237,9 @@ public static class AFMath
 
         for (int i = 0; i < result.length; i++)
         {
-            if (*pfIn == -1e10f || float.IsNaN(*pfIn))
+            if (*pfIn == ATFloat.Null || float.IsNaN(*pfIn))
             {
-                *pfOut = -1e10f;
+                *pfOut = ATFloat.Null;
             }
             else
             {
@@ -256,9 +256,9 @@ public static class AFMath
     /// </summary>
     public static float Cos(float number)
     {
-        if (number == -1e10f || float.IsNaN(number))
+        if (number == ATFloat.Null || float.IsNaN(number))
         {
-            return -1e10f;
+            return ATFloat.Null;
         }
         else
         {
@@ -276,9 +276,9 @@ public static class AFMath
 
         for (int i = 0; i < result.length; i++)
         {
-            if (*pfIn == -1e10f || float.IsNaN(*pfIn))
+            if (*pfIn == ATFloat.Null || float.IsNaN(*pfIn))
             {
-                *pfOut = -1e10f;
+                *pfOut = ATFloat.Null;
             }
             else
             {
@@ -295,9 +295,9 @@ public static class AFMath
     /// </summary>
     public static float Cosh(float number)
     {
-        if (number == -1e10f || float.IsNaN(number))
+        if (number == ATFloat.Null || float.IsNaN(number))
         {
-            return -1e10f;
+            return ATFloat.Null;
         }
         else
         {
@@ -315,9 +315,9 @@ public static class AFMath
 
         for (int i = 0; i < result.length; i++)
         {
-            if (*pfIn == -1e10f || float.IsNaN(*pfIn))
+            if (*pfIn == ATFloat.Null || float.IsNaN(*pfIn))
             {
-                *pfOut = -1e10f;
+                *pfOut = ATFloat.Null;
             }
             else
             {
@@ -334,9 +334,9 @@ public static class AFMath
     /// </summary>
     public static float Exp(float number)
     {
-        if (number == -1e10f || float.IsNaN(number))
+        if (number == ATFloat.Null || float.IsNaN(number))
         {
-            return -1e10f;
+            return ATFloat.Null;
         }
         else
         {
@@ -354,9 +354,9 @@ public static class AFMath
 
         for (int i = 0; i < result.length; i++)
         {
-            if (*pfIn == -1e10f || float.IsNaN(*pfIn))
+            if (*pfIn == ATFloat.Null || float.IsNaN(*pfIn))
             {
-                *pfOut = -1e10f;
+                *pfOut = ATFloat.Null;
             }
             else
             {
@@ -373,9 +373,9 @@ public static class AFMath
     /// </summary>
     public static float Floor(float number)
     {
-        if (number == -1e10f || float.IsNaN(number))
+        if (number == ATFloat.Null || float.IsNaN(number))
         {
-            return -1e10f;
+            return ATFloat.Null;
         }
         else
         {
@@ -394,9 +394,9 @@ public static class AFMath
 
         for (int i = 0; i < result.length; i++)
         {
-            if (*pfIn == -1e10f || float.IsNaN(*pfIn))
+            if (*pfIn == ATFloat.Null || float.IsNaN(*pfIn))
             {
-                *pfOut = -1e10f;
+                *pfOut = ATFloat.Null;
             }
             else
             {
@@ -420,9 +420,9 @@ public static class AFMath
     /// </summary>
     public static float Frac(float number)
     {
-        if (number == -1e10f || float.IsNaN(number))
+        if (number == ATFloat.Null || float.IsNaN(number))
         {
-            return -1e10f;
+            return ATFloat.Null;
         }
         else
         {
@@ -449,9 +449,9 @@ public static class AFMath
 
         for (int i = 0; i < result.length; i++)
         {
-            if (*pfIn == -1e10f || float.IsNaN(*pfIn))
+            if (*pfIn == ATFloat.Null || float.IsNaN(*pfIn))
             {
-                *pfOut = -1e10f;
+                *pfOut = ATFloat.Null;
             }
             else
             {
@@ -474,9 +474,9 @@ public static class AFMath
     /// </summary>
     public static float Int(float number)
     {
-        if (number == -1e10f || float.IsNaN(number))
+        if (number == ATFloat.Null || float.IsNaN(number))
         {
-            return -1e10f;
+            return ATFloat.Null;
         }
         else
         {
@@ -501,9 +501,9 @@ public static class AFMath
 
         for (int i = 0; i < result.length; i++)
         {
-            if (*pfIn == -1e10f || float.IsNaN(*pfIn))
+            if (*pfIn == ATFloat.Null || float.IsNaN(*pfIn))
             {
-                *pfOut = -1e10f;
+                *pfOut = ATFloat.Null;
             }
             else
             {
@@ -520,9 +520,9 @@ public static class AFMath
     /// </summary>
     public static float Log(float number)
     {
-        if (number == -1e10f || float.IsNaN(number))
+        if (number == ATFloat.Null || float.IsNaN(number))
         {
-            return -1e10f;
+            return ATFloat.Null;
         }
         else
         {
@@ -540,9 +540,9 @@ public static class AFMath
 
         for (int i = 0; i < result.length; i++)
         {
-            if (*pfIn == -1e10f || float.IsNaN(*pfIn))
+            if (*pfIn == ATFloat.Null || float.IsNaN(*pfIn))
             {
-                *pfOut = -1e10f;
+                *pfOut = ATFloat.Null;
             }
             else
             {
@@ -559,9 +559,9 @@ public static class AFMath
     /// </summary>
     public static float Log10(float number)
     {
-        if (number == -1e10f || float.IsNaN(number))
+        if (number == ATFloat.Null || float.IsNaN(number))
         {
-            return -1e10f;
+            return ATFloat.Null;
         }
         else
         {
@@ -647,9 +647,9 @@ public static class AFMath
         {
             // A bar is empty if either the base or the exponent is empty or NaN, and the two
             // series are walked in step.
-            if (*pfIn == -1e10f || float.IsNaN(*pfIn) || *pfIn2 == -1e10f || float.IsNaN(*pfIn2))
+            if (*pfIn == ATFloat.Null || float.IsNaN(*pfIn) || *pfIn2 == ATFloat.Null || float.IsNaN(*pfIn2))
             {
-                *pfOut = -1e10f;
+                *pfOut = ATFloat.Null;
             }
             else
             {
@@ -669,9 +669,9 @@ public static class AFMath
     {
         // A marker exponent makes every bar empty, so a result built from the marker is returned
         // without looping.
-        if (exponential == -1e10f)
+        if (exponential == ATFloat.Null)
         {
-            return new ATArray(-1e10f);
+            return new ATArray(ATFloat.Null);
         }
 
         ATArray result = new ATArray();
@@ -680,9 +680,9 @@ public static class AFMath
 
         for (int i = 0; i < result.length; i++)
         {
-            if (*pfIn == -1e10f || float.IsNaN(*pfIn))
+            if (*pfIn == ATFloat.Null || float.IsNaN(*pfIn))
             {
-                *pfOut = -1e10f;
+                *pfOut = ATFloat.Null;
             }
             else
             {
@@ -700,9 +700,9 @@ public static class AFMath
     public static unsafe ATArray Power(float number, ATArray exponential)
     {
         // A marker base makes the whole result empty, so the loop is skipped.
-        if (number == -1e10f)
+        if (number == ATFloat.Null)
         {
-            return new ATArray(-1e10f);
+            return new ATArray(ATFloat.Null);
         }
 
         ATArray result = new ATArray();
@@ -711,9 +711,9 @@ public static class AFMath
 
         for (int i = 0; i < result.length; i++)
         {
-            if (*pfIn == -1e10f || float.IsNaN(*pfIn))
+            if (*pfIn == ATFloat.Null || float.IsNaN(*pfIn))
             {
-                *pfOut = -1e10f;
+                *pfOut = ATFloat.Null;
             }
             else
             {
@@ -731,9 +731,9 @@ public static class AFMath
     public static float Power(float number, float exponential)
     {
         // If either operand is the marker or NaN, the result is the marker.
-        if (number == -1e10f || float.IsNaN(number) || exponential == -1e10f || float.IsNaN(exponential))
+        if (number == ATFloat.Null || float.IsNaN(number) || exponential == ATFloat.Null || float.IsNaN(exponential))
         {
-            return -1e10f;
+            return ATFloat.Null;
         }
         else
         {
@@ -751,9 +751,9 @@ public static class AFMath
 
         for (int i = 0; i < result.length; i++)
         {
-            if (*pfIn == -1e10f || float.IsNaN(*pfIn))
+            if (*pfIn == ATFloat.Null || float.IsNaN(*pfIn))
             {
-                *pfOut = -1e10f;
+                *pfOut = ATFloat.Null;
             }
             else
             {
@@ -770,9 +770,9 @@ public static class AFMath
     /// </summary>
     public static float Round(float number)
     {
-        if (number == -1e10f || float.IsNaN(number))
+        if (number == ATFloat.Null || float.IsNaN(number))
         {
-            return -1e10f;
+            return ATFloat.Null;
         }
         else
         {
@@ -800,9 +800,9 @@ public static class AFMath
             int start = 0;
             // This marks the leading run of empty or NaN values and stops at the first usable
             // value, or at the end if the whole series is empty.
-            while (start < result.length && (*pfIn == -1e10f || float.IsNaN(*pfIn)))
+            while (start < result.length && (*pfIn == ATFloat.Null || float.IsNaN(*pfIn)))
             {
-                *pfOut = -1e10f;
+                *pfOut = ATFloat.Null;
                 ++start;
                 ++pfOut;
                 ++pfIn;
@@ -816,9 +816,9 @@ public static class AFMath
                 // This scans back from the end for the trailing empty run, reading the input by
                 // index. The end > start guard keeps this pass from re-reading cells the leading
                 // pass already wrote.
-                while (end > start && (array.array[end - 1] == -1e10f || float.IsNaN(array.array[end - 1])))
+                while (end > start && (array.array[end - 1] == ATFloat.Null || float.IsNaN(array.array[end - 1])))
                 {
-                    result.array[end - 1] = -1e10f;
+                    result.array[end - 1] = ATFloat.Null;
                     --end;
                 }
 
@@ -826,9 +826,9 @@ public static class AFMath
                 // each cell is checked again.
                 while (start < end)
                 {
-                    if (*pfIn == -1e10f)
+                    if (*pfIn == ATFloat.Null)
                     {
-                        *pfOut = -1e10f;
+                        *pfOut = ATFloat.Null;
                     }
                     else
                     {
@@ -846,9 +846,9 @@ public static class AFMath
             // path.
             int start = 0;
             // This marks the leading run of empty or NaN values up to the first usable value.
-            while (start < result.length && (*pfIn == -1e10f || float.IsNaN(*pfIn)))
+            while (start < result.length && (*pfIn == ATFloat.Null || float.IsNaN(*pfIn)))
             {
-                *pfOut = -1e10f;
+                *pfOut = ATFloat.Null;
                 ++start;
                 ++pfOut;
                 ++pfIn;
@@ -861,9 +861,9 @@ public static class AFMath
 
                 // This walks back over the trailing empty or NaN run. It never goes below start,
                 // so the two edge passes do not overlap.
-                while (end > start && (array.array[end - 1] == -1e10f || float.IsNaN(array.array[end - 1])))
+                while (end > start && (array.array[end - 1] == ATFloat.Null || float.IsNaN(array.array[end - 1])))
                 {
-                    result.array[end - 1] = -1e10f;
+                    result.array[end - 1] = ATFloat.Null;
                     --end;
                 }
 
@@ -871,9 +871,9 @@ public static class AFMath
                 // there.
                 while (start < end)
                 {
-                    if (*pfIn == -1e10f)
+                    if (*pfIn == ATFloat.Null)
                     {
-                        *pfOut = -1e10f;
+                        *pfOut = ATFloat.Null;
                     }
                     else
                     {
@@ -897,9 +897,9 @@ public static class AFMath
         if (IntPtr.Size == 4)
         {
             //work around JIT bug on 32-bit systems
-            if (number == -1e10f || float.IsNaN(number))
+            if (number == ATFloat.Null || float.IsNaN(number))
             {
-                return -1e10f;
+                return ATFloat.Null;
             }
             else
             {
@@ -911,9 +911,9 @@ public static class AFMath
         }
         else
         {
-            if (number == -1e10f || float.IsNaN(number))
+            if (number == ATFloat.Null || float.IsNaN(number))
             {
-                return -1e10f;
+                return ATFloat.Null;
             }
             else
             {
@@ -935,9 +935,9 @@ public static class AFMath
 
         for (int i = 0; i < result.length; i++)
         {
-            if (*pfIn == -1e10f || float.IsNaN(*pfIn))
+            if (*pfIn == ATFloat.Null || float.IsNaN(*pfIn))
             {
-                *pfOut = -1e10f;
+                *pfOut = ATFloat.Null;
             }
             else
             {
@@ -954,9 +954,9 @@ public static class AFMath
     /// </summary>
     public static float Sign(float number)
     {
-        if (number == -1e10f || float.IsNaN(number))
+        if (number == ATFloat.Null || float.IsNaN(number))
         {
-            return -1e10f;
+            return ATFloat.Null;
         }
         else
         {
@@ -975,9 +975,9 @@ public static class AFMath
 
         for (int i = 0; i < result.length; i++)
         {
-            if (*pfIn == -1e10f || float.IsNaN(*pfIn))
+            if (*pfIn == ATFloat.Null || float.IsNaN(*pfIn))
             {
-                *pfOut = -1e10f;
+                *pfOut = ATFloat.Null;
             }
             else
             {
@@ -994,9 +994,9 @@ public static class AFMath
     /// </summary>
     public static float Sin(float number)
     {
-        if (number == -1e10f || float.IsNaN(number))
+        if (number == ATFloat.Null || float.IsNaN(number))
         {
-            return -1e10f;
+            return ATFloat.Null;
         }
         else
         {
@@ -1014,9 +1014,9 @@ public static class AFMath
 
         for (int i = 0; i < result.length; i++)
         {
-            if (*pfIn == -1e10f || float.IsNaN(*pfIn))
+            if (*pfIn == ATFloat.Null || float.IsNaN(*pfIn))
             {
-                *pfOut = -1e10f;
+                *pfOut = ATFloat.Null;
             }
             else
             {
@@ -1033,9 +1033,9 @@ public static class AFMath
     /// </summary>
     public static float Sinh(float number)
     {
-        if (number == -1e10f || float.IsNaN(number))
+        if (number == ATFloat.Null || float.IsNaN(number))
         {
-            return -1e10f;
+            return ATFloat.Null;
         }
         else
         {
@@ -1053,9 +1053,9 @@ public static class AFMath
 
         for (int i = 0; i < result.length; i++)
         {
-            if (*pfIn == -1e10f || float.IsNaN(*pfIn))
+            if (*pfIn == ATFloat.Null || float.IsNaN(*pfIn))
             {
-                *pfOut = -1e10f;
+                *pfOut = ATFloat.Null;
             }
             else
             {
@@ -1072,9 +1072,9 @@ public static class AFMath
     /// </summary>
     public static float Sqrt(float number)
     {
-        if (number == -1e10f || float.IsNaN(number))
+        if (number == ATFloat.Null || float.IsNaN(number))
         {
-            return -1e10f;
+            return ATFloat.Null;
         }
         else
         {
@@ -1092,9 +1092,9 @@ public static class AFMath
 
         for (int i = 0; i < result.length; i++)
         {
-            if (*pfIn == -1e10f || float.IsNaN(*pfIn))
+            if (*pfIn == ATFloat.Null || float.IsNaN(*pfIn))
             {
-                *pfOut = -1e10f;
+                *pfOut = ATFloat.Null;
             }
             else
             {
@@ -1111,9 +1111,9 @@ public static class AFMath
     /// </summary>
     public static float Tan(float number)
     {
-        if (number == -1e10f || float.IsNaN(number))
+        if (number == ATFloat.Null || float.IsNaN(number))
         {
-            return -1e10f;
+            return ATFloat.Null;
         }
         else
         {
@@ -1131,9 +1131,9 @@ public static class AFMath
 
         for (int i = 0; i < result.length; i++)
         {
-            if (*pfIn == -1e10f || float.IsNaN(*pfIn))
+            if (*pfIn == ATFloat.Null || float.IsNaN(*pfIn))
             {
-                *pfOut = -1e10f;
+                *pfOut = ATFloat.Null;
             }
             else
             {
@@ -1150,9 +1150,9 @@ public static class AFMath
     /// </summary>
     public static float Tanh(float number)
     {
-        if (number == -1e10f || float.IsNaN(number))
+        if (number == ATFloat.Null || float.IsNaN(number))
         {
-            return -1e10f;
+            return ATFloat.Null;
         }
         else
         {

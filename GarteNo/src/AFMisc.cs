@@ -1157,28 +1157,28 @@ namespace GarteNo
 		{
 			// These are the defaults passed on for omitted arguments: -1 for the colors and width,
 			// and -1e10 for barChart.
-			AddColumn(value, name, format, textColor, bkgndColor, width, -1e10f);
+			AddColumn(value, name, format, textColor, bkgndColor, width, ATFloat.Null);
 		}
 
 		public static void AddColumn(ATArray value, string name, float format, float textColor, float bkgndColor)
 		{
-			AddColumn(value, name, format, textColor, bkgndColor, -1f, -1e10f);
+			AddColumn(value, name, format, textColor, bkgndColor, -1f, ATFloat.Null);
 		}
 
 		public static void AddColumn(ATArray value, string name, float format, float textColor)
 		{
-			AddColumn(value, name, format, textColor, -1f, -1f, -1e10f);
+			AddColumn(value, name, format, textColor, -1f, -1f, ATFloat.Null);
 		}
 
 		public static void AddColumn(ATArray value, string name, float format)
 		{
-			AddColumn(value, name, format, -1f, -1f, -1f, -1e10f);
+			AddColumn(value, name, format, -1f, -1f, -1f, ATFloat.Null);
 		}
 
 		public static void AddColumn(ATArray value, string name)
 		{
 			// The format passed when none is given is 1.2.
-			AddColumn(value, name, 1.2f, -1f, -1f, -1f, -1e10f);
+			AddColumn(value, name, 1.2f, -1f, -1f, -1f, ATFloat.Null);
 		}
 
 		public static void AddColumn(ATArray value, string name, float format, Color textColor, Color bkgndColor, float width, float barChart)
@@ -1190,19 +1190,19 @@ namespace GarteNo
 
 		public static void AddColumn(ATArray value, string name, float format, Color textColor, Color bkgndColor, float width)
 		{
-			AddColumn(value, name, format, textColor, bkgndColor, width, -1e10f);
+			AddColumn(value, name, format, textColor, bkgndColor, width, ATFloat.Null);
 		}
 
 		public static void AddColumn(ATArray value, string name, float format, Color textColor, Color bkgndColor)
 		{
-			AddColumn(value, name, format, textColor, bkgndColor, -1f, -1e10f);
+			AddColumn(value, name, format, textColor, bkgndColor, -1f, ATFloat.Null);
 		}
 
 		public static void AddColumn(ATArray value, string name, float format, Color textColor)
 		{
 			// A missing background is sent as Color.Default, unlike the float overloads, which
 			// send -1.
-			AddColumn(value, name, format, textColor, Color.Default, -1f, -1e10f);
+			AddColumn(value, name, format, textColor, Color.Default, -1f, ATFloat.Null);
 		}
 
 		public static void AddColumn(ATArray value, string name, float format, ATArray textColor, ATArray bkgndColor, float width, ATArray barChart)
@@ -1217,18 +1217,18 @@ namespace GarteNo
 
 		public static void AddColumn(ATArray value, string name, float format, ATArray textColor, ATArray bkgndColor, float width)
 		{
-			AddColumn(value, name, format, textColor, bkgndColor, width, -1e10f);
+			AddColumn(value, name, format, textColor, bkgndColor, width, ATFloat.Null);
 		}
 
 		public static void AddColumn(ATArray value, string name, float format, ATArray textColor, ATArray bkgndColor)
 		{
-			AddColumn(value, name, format, textColor, bkgndColor, -1f, -1e10f);
+			AddColumn(value, name, format, textColor, bkgndColor, -1f, ATFloat.Null);
 		}
 
 		public static void AddColumn(ATArray value, string name, float format, ATArray textColor)
 		{
 			// A missing background array becomes an array filled with -1.
-			AddColumn(value, name, format, textColor, new ATArray(-1f), -1f, -1e10f);
+			AddColumn(value, name, format, textColor, new ATArray(-1f), -1f, ATFloat.Null);
 		}
 
 

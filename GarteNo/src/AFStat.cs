@@ -142,7 +142,7 @@ namespace GarteNo
 			ATVar v;
 			// With no seed given, -1e10f is passed in the seed slot instead; MTRandomA, MTRandom
 			// and Random all use this same value, so any change must be made in every overload.
-			v = ABHost.CallFunction( fn, out arraySize, new ATVar( -1e10f ) );
+			v = ABHost.CallFunction( fn, out arraySize, new ATVar( ATFloat.Null ) );
 			return v.GetArray( arraySize );
 		}
 
@@ -159,7 +159,7 @@ namespace GarteNo
 		{
 			byte[] fn = FnMTRandom;
 			
-			ATVar v = ABHost.CallFunction( fn, new ATVar( -1e10f ) );
+			ATVar v = ABHost.CallFunction( fn, new ATVar( ATFloat.Null ) );
 			return v.GetFloat();		
 		}
 
@@ -197,7 +197,7 @@ namespace GarteNo
 			byte[] fn = FnRandom;
 			
 			int arraySize;
-			ATVar v = ABHost.CallFunction( fn, out arraySize, new ATVar( -1e10f ) );
+			ATVar v = ABHost.CallFunction( fn, out arraySize, new ATVar( ATFloat.Null ) );
 			return v.GetArray( arraySize );
 		}
 

@@ -249,7 +249,7 @@ namespace GarteNo
       // Skips leading elements that are the null marker, NaN or ±Inf. For example, [-1e10, NaN, 5,
       // 7] gives 2, and an empty array gives 0.
       for (i = 0; i < length; i++) {
-        if (*arr != -1e+10f && !float.IsNaN(*arr) && !float.IsInfinity(*arr)) break;
+        if (*arr != ATFloat.Null && !float.IsNaN(*arr) && !float.IsInfinity(*arr)) break;
 
         arr++;
       }
@@ -312,7 +312,7 @@ namespace GarteNo
     {
       // Replacing nulls with the null marker would leave them unchanged, so that value is
       // rejected.
-      if (f == -1e+10f)
+      if (f == ATFloat.Null)
         throw new ArgumentOutOfRangeException("f", "Nz function cannot be called with null value.");
 
       float *res = array;
@@ -472,13 +472,13 @@ namespace GarteNo
     public ATArray Mod(float f)
     {
       // A null divisor makes every element null.
-      if (f == -1e+10f)
-        this.Fill(-1e+10f);
+      if (f == ATFloat.Null)
+        this.Fill(ATFloat.Null);
       else
         for (int i = 0; i < length; i++) {
           // A null element stays null instead of being reduced by %.
-          if (array[i] == -1e+10f)
-            array[i] = -1e+10f;
+          if (array[i] == ATFloat.Null)
+            array[i] = ATFloat.Null;
           else
             array[i] = array[i] % f;
         }
@@ -496,8 +496,8 @@ namespace GarteNo
     {
       // Implemented in managed code so that a null in either operand gives a null result.
       for (int i = 0; i < length; i++) {
-        if (a.array[i] == -1e+10f || array[i] == -1e+10f)
-          array[i] = -1e+10f;
+        if (a.array[i] == ATFloat.Null || array[i] == ATFloat.Null)
+          array[i] = ATFloat.Null;
         else
           array[i] = array[i] % a.array[i];
       }
@@ -980,16 +980,16 @@ namespace GarteNo
       // marker.
       ATArray res;
 
-      if (f == -1e+10f) 
-        res = new ATArray(-1e+10f);
+      if (f == ATFloat.Null) 
+        res = new ATArray(ATFloat.Null);
       else {
         // Result buffer with the host-chosen length; the loop writes a.length elements into it, so
         // the two lengths are expected to agree.
         res = new ATArray();
         for (int i = 0; i < a.length; i++) {
           // A null element stays null in the result.
-          if (a.array[i] == -1e+10f)
-            res.array[i] = -1e+10f;
+          if (a.array[i] == ATFloat.Null)
+            res.array[i] = ATFloat.Null;
           else
             res.array[i] = a.array[i] % f;
         } 
@@ -1014,8 +1014,8 @@ namespace GarteNo
 
       for (int i = 0; i < a1.length; i++) {
         // A null in either operand gives a null result.
-        if (a1.array[i] == -1e+10f || a2.array[i] == -1e+10f) 
-          res.array[i] = -1e+10f;
+        if (a1.array[i] == ATFloat.Null || a2.array[i] == ATFloat.Null) 
+          res.array[i] = ATFloat.Null;
         else
           res.array[i] = a1.array[i] % a2.array[i];
       }         
@@ -1406,7 +1406,7 @@ namespace GarteNo
       // The truth values of a are computed first and then overwritten with zeros when f is 0, the
       // null marker or NaN.
       DotNetHostInterop.BoolCopyArrayToArray(a.array, &res, a.length);
-      if (f == 0 || f == -1e+10f || float.IsNaN(f)) 
+      if (f == 0 || f == ATFloat.Null || float.IsNaN(f)) 
         DotNetHostInterop.SetArrayToFloat(0f, &res, a.length);
       return new ATArray(res, a.length);
     }
@@ -1427,7 +1427,7 @@ namespace GarteNo
     {
       float *res;
 
-      if (f == 0 || f == -1e+10f || float.IsNaN(f))
+      if (f == 0 || f == ATFloat.Null || float.IsNaN(f))
         DotNetHostInterop.SetArrayToFloat(0f, &res, a.length);
       else
         DotNetHostInterop.BoolCopyArrayToArray(a.array, &res, a.length);
@@ -1519,7 +1519,7 @@ namespace GarteNo
       // The truth values of a are computed first and replaced by ones when f is neither 0, nor the
       // null marker, nor NaN.
       DotNetHostInterop.BoolCopyArrayToArray(a.array, &res, a.length);
-      if (f != 0 && f != -1e+10f && !float.IsNaN(f)) 
+      if (f != 0 && f != ATFloat.Null && !float.IsNaN(f)) 
         DotNetHostInterop.SetArrayToFloat(1f, &res, a.length);
       return new ATArray(res, a.length);
     }
@@ -1539,7 +1539,7 @@ namespace GarteNo
     {
       float *res;
 
-      if (f != 0 && f != -1e+10f && !float.IsNaN(f)) 
+      if (f != 0 && f != ATFloat.Null && !float.IsNaN(f)) 
         DotNetHostInterop.SetArrayToFloat(1f, &res, a.length);
       else 
         DotNetHostInterop.BoolCopyArrayToArray(a.array, &res, a.length);
@@ -1591,15 +1591,15 @@ namespace GarteNo
 
       res = new ATArray();
       // A null scalar makes the whole result null.
-      if (f == -1e+10f)
-        res.Fill(-1e+10f);
+      if (f == ATFloat.Null)
+        res.Fill(ATFloat.Null);
       else
         if (f != 0 && !float.IsNaN(f))
           for (int i = 0; i < a.length; i++) {
             // With a true f, each non-null element is inverted: non-zero becomes 0 and zero
             // becomes 1.
-            if (a.array[i] == -1e+10f)
-              res.array[i] = -1e+10f;
+            if (a.array[i] == ATFloat.Null)
+              res.array[i] = ATFloat.Null;
             else if (a.array[i] != 0) 
               res.array[i] = 0;
             else
@@ -1609,8 +1609,8 @@ namespace GarteNo
           for (int i = 0; i < a.length; i++) {
             // A false f (0 or NaN) maps each non-null element to its truth value, 1 for non-zero
             // and 0 for zero.
-            if (a.array[i] == -1e+10f)
-              res.array[i] = -1e+10f;
+            if (a.array[i] == ATFloat.Null)
+              res.array[i] = ATFloat.Null;
             else
               if (a.array[i] != 0) 
                 res.array[i] = 1;
@@ -1660,8 +1660,8 @@ namespace GarteNo
 
       for (int i = 0; i < a1.length; i++) {
         // A null in either operand gives a null result.
-        if (a1.array[i] == -1e+10f || a2.array[i] == -1e+10f)
-          res.array[i] = -1e+10f;
+        if (a1.array[i] == ATFloat.Null || a2.array[i] == ATFloat.Null)
+          res.array[i] = ATFloat.Null;
         else if (a1.array[i] != 0 && a2.array[i] != 0 || a1.array[i] == 0 && a2.array[i] == 0)
           res.array[i] = 0;
         else
@@ -1872,7 +1872,7 @@ namespace GarteNo
       dt = new DateTime[a.length];
       for (i = 0; i < a.length; i++) {
         // Null, NaN and ±Inf elements are skipped, so their slots keep the default DateTime value.
-        if (*v != -1e+10f && !float.IsNaN(*v) && !float.IsInfinity(*v)) {
+        if (*v != ATFloat.Null && !float.IsNaN(*v) && !float.IsInfinity(*v)) {
           // The DateNum is (year-1900)*10000 + month*100 + day. For example, 1240315 gives
           // y=12403, which is year 124+1900=2024, month 3 and day 15.
           d = (int) dateNum[i];
@@ -1910,7 +1910,7 @@ namespace GarteNo
       dt = new DateTime[a.length];
       for (i = 0; i < a.length; i++) {
         // Invalid elements leave the default DateTime value in their slot.
-        if (*v != -1e+10f && !float.IsNaN(*v) && !float.IsInfinity(*v)) {
+        if (*v != ATFloat.Null && !float.IsNaN(*v) && !float.IsInfinity(*v)) {
           // For example, 1240315 decodes to 2024-03-15, as in ABDateTimeToDateTime.
           d = (int) *v;
           int y = d / 100;
@@ -1942,7 +1942,7 @@ namespace GarteNo
       ts = new TimeSpan[a.length];
       for (i = 0; i < a.length; i++) {
         // Invalid elements leave TimeSpan.Zero in their slot.
-        if (*v != -1e+10f && !float.IsNaN(*v) && !float.IsInfinity(*v)) {
+        if (*v != ATFloat.Null && !float.IsNaN(*v) && !float.IsInfinity(*v)) {
           // For example, 143005 decodes to 14:30:05.
           t = (int) *v;
           int h = t / 100;

@@ -82,7 +82,7 @@ namespace GarteNo
             // Every cell starts at -1E10, the value the arithmetic here treats as null, so a new
             // matrix is all nulls until filled.
             DotNetHostInterop.SetArrayToFloat(
-                -1E+10f,
+                ATFloat.Null,
                 &valuesPointer,
                 cells
                 );
@@ -436,7 +436,7 @@ namespace GarteNo
         {
             // Replacing null with the null value itself would change nothing, so that argument is
             // rejected.
-            if (f == -1E10f)
+            if (f == ATFloat.Null)
             {
                 throw new ArgumentOutOfRangeException
                     (
@@ -471,7 +471,7 @@ namespace GarteNo
             // A null scalar makes every result cell null, whatever the matrix holds.
             if (ATFloat.IsNull(f))
             {
-                result.Fill(-1E10f);
+                result.Fill(ATFloat.Null);
             }
             else
             {
@@ -480,7 +480,7 @@ namespace GarteNo
                     // Null cells stay null instead of having the scalar added to -1E10.
                     if (ATFloat.IsNull(resultValues[i]))
                     {
-                        resultValues[i] = -1E10f;
+                        resultValues[i] = ATFloat.Null;
                     }
                     else
                     {
@@ -533,7 +533,7 @@ namespace GarteNo
                 if (ATFloat.IsNull(result1Values[i]) ||
                     ATFloat.IsNull(result2Values[i]))
                 {
-                    result1Values[i] = -1E10f;
+                    result1Values[i] = ATFloat.Null;
                 }
                 else
                 {
@@ -559,7 +559,7 @@ namespace GarteNo
             float* resultValues = result.values;
             if (ATFloat.IsNull(f))
             {
-                result.Fill(-1E10f);
+                result.Fill(ATFloat.Null);
             }
             else
             {
@@ -567,7 +567,7 @@ namespace GarteNo
                 {
                     if (ATFloat.IsNull(resultValues[i]))
                     {
-                        resultValues[i] = -1E10f;
+                        resultValues[i] = ATFloat.Null;
                     }
                     else
                     {
@@ -596,7 +596,7 @@ namespace GarteNo
             float* resultValues = result.values;
             if (ATFloat.IsNull(f))
             {
-                result.Fill(-1E10f);
+                result.Fill(ATFloat.Null);
             }
             else
             {
@@ -604,7 +604,7 @@ namespace GarteNo
                 {
                     if (ATFloat.IsNull(resultValues[i]))
                     {
-                        resultValues[i] = -1E10f;
+                        resultValues[i] = ATFloat.Null;
                     }
                     else
                     {
@@ -642,7 +642,7 @@ namespace GarteNo
                 if (ATFloat.IsNull(result1Values[i]) ||
                     ATFloat.IsNull(result2Values[i]))
                 {
-                    result1Values[i] = -1E10f;
+                    result1Values[i] = ATFloat.Null;
                 }
                 else
                 {
@@ -668,7 +668,7 @@ namespace GarteNo
             float* resultValues = result.values;
             if (ATFloat.IsNull(f))
             {
-                result.Fill(-1E10f);
+                result.Fill(ATFloat.Null);
             }
             else
             {
@@ -676,7 +676,7 @@ namespace GarteNo
                 {
                     if (ATFloat.IsNull(resultValues[i]))
                     {
-                        resultValues[i] = -1E10f;
+                        resultValues[i] = ATFloat.Null;
                     }
                     else
                     {
@@ -726,7 +726,7 @@ namespace GarteNo
                 if (ATFloat.IsNull(result1Values[i]) ||
                     ATFloat.IsNull(result2Values[i]))
                 {
-                    result1Values[i] = -1E10f;
+                    result1Values[i] = ATFloat.Null;
                 }
                 else
                 {
@@ -754,7 +754,7 @@ namespace GarteNo
             float* resultValues = result.values;
             if (ATFloat.IsNull(f))
             {
-                result.Fill(-1E10f);
+                result.Fill(ATFloat.Null);
             }
             else
             {
@@ -762,7 +762,7 @@ namespace GarteNo
                 {
                     if (ATFloat.IsNull(resultValues[i]))
                     {
-                        resultValues[i] = -1E10f;
+                        resultValues[i] = ATFloat.Null;
                     }
                     else
                     {
@@ -789,7 +789,7 @@ namespace GarteNo
             float* resultValues = result.values;
             if (ATFloat.IsNull(f))
             {
-                result.Fill(-1E10f);
+                result.Fill(ATFloat.Null);
             }
             else
             {
@@ -797,7 +797,7 @@ namespace GarteNo
                 {
                     if (ATFloat.IsNull(resultValues[i]))
                     {
-                        resultValues[i] = -1E10f;
+                        resultValues[i] = ATFloat.Null;
                     }
                     else
                     {
@@ -836,7 +836,7 @@ namespace GarteNo
                 if (ATFloat.IsNull(result1Values[i]) ||
                     ATFloat.IsNull(result2Values[i]))
                 {
-                    result1Values[i] = -1E10f;
+                    result1Values[i] = ATFloat.Null;
                 }
                 else
                 {

@@ -20,7 +20,7 @@ namespace GarteNo
 		/// constructors, store this same value for a null input, so callers can compare against
 		/// Null.
 		/// </summary>
-		public static ATVar Null = new ATVar(-1e10f);
+		public static ATVar Null = new ATVar(ATFloat.Null);
 		public static ATVar True = new ATVar(1f);
 		public static ATVar False = new ATVar(0f);
 		public static ATVar Ok = new ATVar(1f);
@@ -47,7 +47,7 @@ namespace GarteNo
 			this = new ATVar();
 			Type = ATVarType.Float;
 			if (b == null)
-				Value.Float = -1e10f;
+				Value.Float = ATFloat.Null;
 			else
 				Value.Float = b.Value ? 1f : 0f;
 		}
@@ -62,7 +62,7 @@ namespace GarteNo
 			this = new ATVar();
 			Type = ATVarType.Float;
 			if(i == null)
-				Value.Float = -1e10f;
+				Value.Float = ATFloat.Null;
 			else
 				Value.Float = i.Value;
 		}
@@ -79,7 +79,7 @@ namespace GarteNo
 			this = new ATVar();
 			Type = ATVarType.Float;
 			if (l == null)
-				Value.Float = -1e10f;
+				Value.Float = ATFloat.Null;
 			else
 				Value.Float = l.Value;
 		}
@@ -94,7 +94,7 @@ namespace GarteNo
 			this = new ATVar();
 			Type = ATVarType.Float;
 			if (f == null)
-				Value.Float = -1e10f;
+				Value.Float = ATFloat.Null;
 			else
 				Value.Float = f.Value;
 		}
@@ -116,7 +116,7 @@ namespace GarteNo
 			this = new ATVar();
 			Type = ATVarType.Float;
 			if (d == null)
-				Value.Float = -1e10f;
+				Value.Float = ATFloat.Null;
 			else
 				Value.Float = (float)d.Value;
 		}
@@ -164,7 +164,7 @@ namespace GarteNo
 				if (allowNull)
 				{
 					Type = ATVarType.Float;
-					Value.Float = -1e10f;
+					Value.Float = ATFloat.Null;
 				}
 				else
 					throw new System.InvalidCastException("Conversion to ATVar failed. No ATArray value exists to set ATVar array value.");
@@ -181,7 +181,7 @@ namespace GarteNo
 			if (o == null)
 			{
 				Type = ATVarType.Float;
-				Value.Float = -1e10f;
+				Value.Float = ATFloat.Null;
 			}
 			else
 			{

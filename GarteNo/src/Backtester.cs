@@ -122,11 +122,11 @@ namespace GarteNo
                                                              isLong,
                                                              price,
                                                              positionSize,
-                                                             -1e10f,
-                                                             -1e10f,
-                                                             -1e10f,
-                                                             -1e10f,
-                                                             -1e10f
+                                                             ATFloat.Null,
+                                                             ATFloat.Null,
+                                                             ATFloat.Null,
+                                                             ATFloat.Null,
+                                                             ATFloat.Null
                                                          });
             return Convert.ToInt32(result);
         }
@@ -143,10 +143,10 @@ namespace GarteNo
                                                              price,
                                                              positionSize,
                                                              positionScore,
-                                                             -1e10f,
-                                                             -1e10f,
-                                                             -1e10f,
-                                                             -1e10f
+                                                             ATFloat.Null,
+                                                             ATFloat.Null,
+                                                             ATFloat.Null,
+                                                             ATFloat.Null
                                                          });
             return Convert.ToInt32(result);
         }
@@ -164,9 +164,9 @@ namespace GarteNo
                                                              positionSize,
                                                              positionScore,
                                                              roundLotSize,
-                                                             -1e10f,
-                                                             -1e10f,
-                                                             -1e10f
+                                                             ATFloat.Null,
+                                                             ATFloat.Null,
+                                                             ATFloat.Null
                                                          });
             return Convert.ToInt32(result);
         }
@@ -185,8 +185,8 @@ namespace GarteNo
                                                              positionScore,
                                                              roundLotSize,
                                                              marginDeposit,
-                                                             -1e10f,
-                                                             -1e10f
+                                                             ATFloat.Null,
+                                                             ATFloat.Null
                                                          });
             return Convert.ToInt32(result);
         }
@@ -206,7 +206,7 @@ namespace GarteNo
                                                              roundLotSize,
                                                              marginDeposit,
                                                              tickSize,
-                                                             -1e10f
+                                                             ATFloat.Null
                                                          });
             return Convert.ToInt32(result);
         }
@@ -507,7 +507,7 @@ namespace GarteNo
                                                                 increase,
                                                                 price,
                                                                 positionSize,
-                                                                -1e10f
+                                                                ATFloat.Null
                                                             });
             return Convert.ToInt32(result);
         }
