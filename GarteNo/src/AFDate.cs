@@ -56,25 +56,25 @@ namespace GarteNo
         public static float DateTimeConvert(DateTimeFormat format, float date, float time)
         {
             // The enum travels to the host as a float because every script argument is an ATVar
-            // number; the int cast comes first because enums do not convert to float directly.
-            return ABHost.CallFunction(FnDateTimeConvert, new ATVar((float)(int)format), new ATVar(date), new ATVar(time) ).GetFloat();
+            // number.
+            return ABHost.CallFunction(FnDateTimeConvert, new ATVar((float)format), new ATVar(date), new ATVar(time) ).GetFloat();
         }
         public static ATArray DateTimeConvert(DateTimeFormat format, ATArray date, ATArray time)
         {
             // The result is sized from the date array, so date and time are expected to have equal
             // lengths.
-            return ABHost.CallFunction(FnDateTimeConvert, new ATVar((float)(int)format), new ATVar(date), new ATVar(time) ).GetArray(date.length);
+            return ABHost.CallFunction(FnDateTimeConvert, new ATVar((float)format), new ATVar(date), new ATVar(time) ).GetArray(date.length);
         }
 
         public static float DateTimeConvert(DateTimeFormat format, float dateTime)
         {
             // The single-argument form sends ATVar.Null in place of the time so that the host
             // still receives three arguments.
-            return ABHost.CallFunction(FnDateTimeConvert, new ATVar((float)(int)format), new ATVar(dateTime), ATVar.Null ).GetFloat();
+            return ABHost.CallFunction(FnDateTimeConvert, new ATVar((float)format), new ATVar(dateTime), ATVar.Null ).GetFloat();
         }
         public static ATArray DateTimeConvert(DateTimeFormat format, ATArray dateTime)
         {
-            return ABHost.CallFunction(FnDateTimeConvert, new ATVar((float)(int)format), new ATVar(dateTime), ATVar.Null ).GetArray(dateTime.length);
+            return ABHost.CallFunction(FnDateTimeConvert, new ATVar((float)format), new ATVar(dateTime), ATVar.Null ).GetArray(dateTime.length);
         }
 
         public static float DateTimeConvert(float format, float date, float time)

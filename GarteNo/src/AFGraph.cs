@@ -104,7 +104,7 @@ namespace GarteNo
         public static void SetChartBkGradientFill(float topColor, float bottomColor, float titleBkColor, float miny, float maxy) {
             // AFL: SetChartBkGradientFill( sc.GetColorValue(), sc.GetColorValue(), sc.GetColorValue(), sc.GetValue(), sc.GetValue() )
 
-            if (PlugIn.ABHost.abVersion >= (float) 5.25f) {
+            if (PlugIn.ABHost.abVersion >= 5.25f) {
                 // The five-argument form is used when abVersion >= 5.25. This test is inclusive,
                 // unlike the strict > tests in the Plot family, so a host reporting exactly 5.25
                 // receives miny and maxy.
@@ -704,9 +704,9 @@ namespace GarteNo
             // reporting exactly 5.20 gets seven. Dropped values are discarded without any error or
             // return value telling the caller. Every float-colour and Color Plot overload ends
             // here.
-            if (PlugIn.ABHost.abVersion > (float) 5.51f)
+            if (PlugIn.ABHost.abVersion > 5.51f)
                 PlugIn.ABHost.CallFunction(FnPlot, new ATVar(array), new ATVar(plotName), new ATVar(color), new ATVar(style), new ATVar(min), new ATVar(max), new ATVar(xShift), new ATVar(zOrder), new ATVar(width));
-            else if (PlugIn.ABHost.abVersion > (float)5.20f)
+            else if (PlugIn.ABHost.abVersion > 5.20f)
                 PlugIn.ABHost.CallFunction(FnPlot, new ATVar(array), new ATVar(plotName), new ATVar(color), new ATVar(style), new ATVar(min), new ATVar(max), new ATVar(xShift), new ATVar(zOrder));
             else
                 PlugIn.ABHost.CallFunction(FnPlot, new ATVar(array), new ATVar(plotName), new ATVar(color), new ATVar(style), new ATVar(min), new ATVar(max), new ATVar(xShift));
@@ -793,9 +793,9 @@ namespace GarteNo
             // the colour argument differs, built from the array. The two sets of thresholds must
             // be changed together or the overloads will send different argument counts for the
             // same host.
-            if (PlugIn.ABHost.abVersion > (float)5.51f)
+            if (PlugIn.ABHost.abVersion > 5.51f)
                 PlugIn.ABHost.CallFunction(FnPlot, new ATVar(array), new ATVar(plotName), new ATVar(color), new ATVar(style), new ATVar(min), new ATVar(max), new ATVar(xShift), new ATVar(zOrder), new ATVar(width));
-            else if (PlugIn.ABHost.abVersion > (float)5.20f)
+            else if (PlugIn.ABHost.abVersion > 5.20f)
                 PlugIn.ABHost.CallFunction(FnPlot, new ATVar(array), new ATVar(plotName), new ATVar(color), new ATVar(style), new ATVar(min), new ATVar(max), new ATVar(xShift), new ATVar(zOrder));
             else
                 PlugIn.ABHost.CallFunction(FnPlot, new ATVar(array), new ATVar(plotName), new ATVar(color), new ATVar(style), new ATVar(min), new ATVar(max), new ATVar(xShift));
@@ -868,9 +868,9 @@ namespace GarteNo
             // PlotForeign uses the same tiers as Plot: 9 arguments above 5.51, 8 above 5.20,
             // otherwise 7. The ticker string takes the place of the data array, and width and
             // zOrder are silently dropped on older hosts.
-            if (PlugIn.ABHost.abVersion > (float)5.51f)
+            if (PlugIn.ABHost.abVersion > 5.51f)
                 PlugIn.ABHost.CallFunction(FnPlotForeign, new ATVar(ticker), new ATVar(plotName), new ATVar(color), new ATVar(style), new ATVar(min), new ATVar(max), new ATVar(xShift), new ATVar(zOrder), new ATVar(width));
-            else if (PlugIn.ABHost.abVersion > (float)5.20f)
+            else if (PlugIn.ABHost.abVersion > 5.20f)
                 PlugIn.ABHost.CallFunction(FnPlotForeign, new ATVar(ticker), new ATVar(plotName), new ATVar(color), new ATVar(style), new ATVar(min), new ATVar(max), new ATVar(xShift), new ATVar(zOrder));
             else
                 PlugIn.ABHost.CallFunction(FnPlotForeign, new ATVar(ticker), new ATVar(plotName), new ATVar(color), new ATVar(style), new ATVar(min), new ATVar(max), new ATVar(xShift));
@@ -949,9 +949,9 @@ namespace GarteNo
         {
             // This is the array-colour copy of the PlotForeign version gate. It must stay in step
             // with the float-colour PlotForeign above and with Plot.
-            if (PlugIn.ABHost.abVersion > (float)5.51f)
+            if (PlugIn.ABHost.abVersion > 5.51f)
                 PlugIn.ABHost.CallFunction(FnPlotForeign, new ATVar(ticker), new ATVar(plotName), new ATVar(color), new ATVar(style), new ATVar(min), new ATVar(max), new ATVar(xShift), new ATVar(zOrder), new ATVar(width));
-            else if (PlugIn.ABHost.abVersion > (float) 5.20f)
+            else if (PlugIn.ABHost.abVersion > 5.20f)
                 PlugIn.ABHost.CallFunction(FnPlotForeign, new ATVar(ticker), new ATVar(plotName), new ATVar(color), new ATVar(style), new ATVar(min), new ATVar(max), new ATVar(xShift), new ATVar(zOrder));
             else
                 PlugIn.ABHost.CallFunction(FnPlotForeign, new ATVar(ticker), new ATVar(plotName), new ATVar(color), new ATVar(style), new ATVar(min), new ATVar(max), new ATVar(xShift));
@@ -1086,9 +1086,9 @@ namespace GarteNo
             // PlotOHLC sends 12 arguments above 5.51, 11 above 5.20 (no width) and 10 otherwise
             // (no zOrder or width). The four price arrays always go first, in open, high, low,
             // close order.
-            if (PlugIn.ABHost.abVersion > (float)5.51f)
+            if (PlugIn.ABHost.abVersion > 5.51f)
                 PlugIn.ABHost.CallFunction(FnPlotOHLC, new ATVar(open), new ATVar(high), new ATVar(low), new ATVar(close), new ATVar(plotName), new ATVar(color), new ATVar(style), new ATVar(min), new ATVar(max), new ATVar(xShift), new ATVar(zOrder), new ATVar(width));
-            else if (PlugIn.ABHost.abVersion > (float) 5.20f)
+            else if (PlugIn.ABHost.abVersion > 5.20f)
                 PlugIn.ABHost.CallFunction(FnPlotOHLC, new ATVar(open), new ATVar(high), new ATVar(low), new ATVar(close), new ATVar(plotName), new ATVar(color), new ATVar(style), new ATVar(min), new ATVar(max), new ATVar(xShift), new ATVar(zOrder));
             else
                 PlugIn.ABHost.CallFunction(FnPlotOHLC, new ATVar(open), new ATVar(high), new ATVar(low), new ATVar(close), new ATVar(plotName), new ATVar(color), new ATVar(style), new ATVar(min), new ATVar(max), new ATVar(xShift));
@@ -1167,9 +1167,9 @@ namespace GarteNo
         {
             // This is the array-colour copy of the PlotOHLC version gate. The thresholds and
             // argument order must match the float-colour PlotOHLC above.
-            if (PlugIn.ABHost.abVersion > (float)5.51f)
+            if (PlugIn.ABHost.abVersion > 5.51f)
                 PlugIn.ABHost.CallFunction(FnPlotOHLC, new ATVar(open), new ATVar(high), new ATVar(low), new ATVar(close), new ATVar(plotName), new ATVar(color), new ATVar(style), new ATVar(min), new ATVar(max), new ATVar(xShift), new ATVar(zOrder), new ATVar(width));
-            else if (PlugIn.ABHost.abVersion > (float)5.20f)
+            else if (PlugIn.ABHost.abVersion > 5.20f)
                 PlugIn.ABHost.CallFunction(FnPlotOHLC, new ATVar(open), new ATVar(high), new ATVar(low), new ATVar(close), new ATVar(plotName), new ATVar(color), new ATVar(style), new ATVar(min), new ATVar(max), new ATVar(xShift), new ATVar(zOrder));
             else
                 PlugIn.ABHost.CallFunction(FnPlotOHLC, new ATVar(open), new ATVar(high), new ATVar(low), new ATVar(close), new ATVar(plotName), new ATVar(color), new ATVar(style), new ATVar(min), new ATVar(max), new ATVar(xShift));

@@ -66,8 +66,8 @@ namespace GarteNo
             // reach the same host function with identical layouts.
             ATVar[] ArgV = new ATVar[] { 
                 new ATVar( name ), 
-                new ATVar( (float)category ), 
-                new ATVar( (float)index ) 
+                new ATVar( category ), 
+                new ATVar( index ) 
             };
             // The result is discarded, as in the enum overload.
             fV = ABHost.CallFunction(FnCategoryAddSymbol, ArgV);
@@ -163,12 +163,12 @@ namespace GarteNo
             ATVar fV;
             ATVar[] ArgV = new ATVar[] { 
                 new ATVar( name ), 
-                new ATVar( (float)category ) 
+                new ATVar( category ) 
             };
             // This is the same host call as the enum overload. The category number is passed
             // through unchanged as a float.
             fV = ABHost.CallFunction(FnCategoryFind, ArgV);
-            return (float)fV.GetFloat();
+            return fV.GetFloat();
         }
 
         /// <summary>
@@ -202,8 +202,8 @@ namespace GarteNo
         {
             ATVar fV;
             ATVar[] ArgV = new ATVar[] { 
-                new ATVar( (float)category ), 
-                new ATVar( (float)index ) 
+                new ATVar( category ), 
+                new ATVar( index ) 
             };
             fV = ABHost.CallFunction(FnCategoryGetName, ArgV);
             return fV.GetString();
@@ -279,7 +279,7 @@ namespace GarteNo
             ATVar[] ArgV = new ATVar[] { 
                 new ATVar( (float)category ), 
                 new ATVar( index ), 
-                new ATVar( (float)mode ) 
+                new ATVar( mode ) 
             };
             fV = ABHost.CallFunction(FnCategoryGetSymbols, ArgV);
             return fV.GetString();
@@ -315,9 +315,9 @@ namespace GarteNo
             // In this all-float form, every argument goes to the host as a float, including the
             // index.
             ATVar[] ArgV = new ATVar[] { 
-                new ATVar( (float)category ), 
-                new ATVar( (float)index ), 
-                new ATVar( (float)mode ) 
+                new ATVar( category ), 
+                new ATVar( index ), 
+                new ATVar( mode ) 
             };
             fV = ABHost.CallFunction(FnCategoryGetSymbols, ArgV);
             return fV.GetString();
@@ -429,8 +429,8 @@ namespace GarteNo
             ATVar fV;
             ATVar[] ArgV = new ATVar[] { 
                 new ATVar( name ), 
-                new ATVar( (float)category ), 
-                new ATVar( (float)index ) 
+                new ATVar( category ), 
+                new ATVar( index ) 
             };
             fV = ABHost.CallFunction(FnCategoryRemoveSymbol, ArgV);
         }
@@ -483,8 +483,8 @@ namespace GarteNo
             ATVar fV;
             ATVar[] ArgV = new ATVar[] { 
                 new ATVar( name ), 
-                new ATVar( (float)category ), 
-                new ATVar( (float)index ) 
+                new ATVar( category ), 
+                new ATVar( index ) 
             };
             fV = ABHost.CallFunction(FnCategorySetName, ArgV);
         

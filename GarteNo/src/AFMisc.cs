@@ -687,7 +687,7 @@ namespace GarteNo
 		public static ATArray Study(string studyId, float chartId, Scale scale)
 		{
 			// The enum is passed to the host as its integer value in float form.
-			return Study(studyId, chartId, (float)(int)scale);
+			return Study(studyId, chartId, (float)scale);
 		}
 
 		public static ATArray Study(string studyId, float chartId, float scale)
@@ -856,16 +856,15 @@ namespace GarteNo
 		/// <summary>Sets number of bars required before the first bar of data would get counted in.</summary>
 		public static void SetBarsRequired(BarsRequired backwardref)
 		{
-			// The enum is boxed so the object constructor of ATVar is chosen and not a numeric
-			// overload. The forward reference defaults to -1.
-			GarteNo.PlugIn.ABHost.CallFunction(FnSetBarsRequired, new ATVar((object)backwardref), new ATVar(-1.0f));
+			// The forward reference defaults to -1.
+			GarteNo.PlugIn.ABHost.CallFunction(FnSetBarsRequired, new ATVar(backwardref), new ATVar(-1.0f));
 		}
 
 
 		/// <summary>Sets number of bars required before the first bar of data would get counted in.</summary>
 		public static void SetBarsRequired(BarsRequired backwardref, BarsRequired forwardref)
 		{
-			GarteNo.PlugIn.ABHost.CallFunction(FnSetBarsRequired, new ATVar((object)backwardref), new ATVar((object)forwardref));
+			GarteNo.PlugIn.ABHost.CallFunction(FnSetBarsRequired, new ATVar(backwardref), new ATVar(forwardref));
 		}
 
 		/// <summary>Shows function plotted or selected line values at the mouse position.</summary>
@@ -1149,8 +1148,7 @@ namespace GarteNo
 		/// <summary>Adds a user-specified column to the report function defined by the explore function.</summary>
 		public static void AddColumn(ATArray value, string name, float format, float textColor, float bkgndColor, float width, float barChart)
 		{
-			// Colors are cast to float before being wrapped, so they travel as plain numbers.
-			GarteNo.PlugIn.ABHost.CallFunction(FnAddColumn, new ATVar(value), new ATVar(name), new ATVar(format), new ATVar((float)textColor), new ATVar((float)bkgndColor), new ATVar(width), new ATVar(barChart));
+			GarteNo.PlugIn.ABHost.CallFunction(FnAddColumn, new ATVar(value), new ATVar(name), new ATVar(format), new ATVar(textColor), new ATVar(bkgndColor), new ATVar(width), new ATVar(barChart));
 		}
 
 		public static void AddColumn(ATArray value, string name, float format, float textColor, float bkgndColor, float width)

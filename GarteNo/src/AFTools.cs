@@ -408,33 +408,25 @@ namespace GarteNo
 
 		public static ATArray Iif( float condition, Shape trueValue, ATArray falseValue ) 
 		{
-			// The cast to object makes the compiler pick the object constructor of ATVar, so the
-			// Shape reaches the host as a boxed value and not through a typed overload.
-			ATVar ret = ABHost.CallFunction( FnIif , new ATVar( condition ), new ATVar( (object) trueValue ), new ATVar( falseValue ) );
+			ATVar ret = ABHost.CallFunction( FnIif , new ATVar( condition ), new ATVar( trueValue ), new ATVar( falseValue ) );
 			return ret.GetArray();
 		}
 
 		public static ATArray Iif( float condition, ATArray trueValue, Shape falseValue ) 
 		{
-			// The cast to object selects the object constructor of ATVar for the Shape argument;
-			// removing it changes which constructor wraps the value.
-			ATVar ret = ABHost.CallFunction( FnIif , new ATVar( condition ), new ATVar( trueValue ), new ATVar( (object) falseValue ) );
+			ATVar ret = ABHost.CallFunction( FnIif , new ATVar( condition ), new ATVar( trueValue ), new ATVar( falseValue ) );
 			return ret.GetArray();
 		}
 
 		public static ATArray Iif( float condition, Color trueValue, ATArray falseValue ) 
 		{
-			// The cast to object selects the object constructor of ATVar for the Color argument;
-			// removing it changes which constructor wraps the value.
-			ATVar ret = ABHost.CallFunction( FnIif , new ATVar( condition ), new ATVar( (object) trueValue ), new ATVar( falseValue ) );
+			ATVar ret = ABHost.CallFunction( FnIif , new ATVar( condition ), new ATVar( trueValue ), new ATVar( falseValue ) );
 			return ret.GetArray();
 		}
 
 		public static ATArray Iif( float condition, ATArray trueValue, Color falseValue ) 
 		{
-			// The cast to object selects the object constructor of ATVar for the Color argument;
-			// removing it changes which constructor wraps the value.
-			ATVar ret = ABHost.CallFunction( FnIif , new ATVar( condition ), new ATVar( trueValue ), new ATVar( (object) falseValue ) );
+			ATVar ret = ABHost.CallFunction( FnIif , new ATVar( condition ), new ATVar( trueValue ), new ATVar( falseValue ) );
 			return ret.GetArray();
 		}
 

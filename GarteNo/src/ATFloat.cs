@@ -322,13 +322,13 @@ namespace GarteNo
 
     static public explicit operator System.Nullable<double>( ATFloat f )
     {
-      return ( f.Value == Null || float.IsNaN( f.Value ) ) ? null : new System.Nullable<double>( (double) f.Value );
+      return ( f.Value == Null || float.IsNaN( f.Value ) ) ? null : new System.Nullable<double>( f.Value );
     }
 
     // int
     static public explicit operator ATFloat( int i )
     {
-      return new ATFloat( (float) i );
+      return new ATFloat( i );
     }
 
     static public explicit operator int( ATFloat f )
@@ -341,7 +341,7 @@ namespace GarteNo
 
     static public explicit operator ATFloat( System.Nullable<int> i )
     {
-      return ( ! i.HasValue ) ? new ATFloat( Null ) : new ATFloat( (float) i.Value );
+      return ( ! i.HasValue ) ? new ATFloat( Null ) : new ATFloat( i.Value );
     }
 
     static public explicit operator System.Nullable<int>( ATFloat f )
@@ -352,7 +352,7 @@ namespace GarteNo
     // long
     static public explicit operator ATFloat( long i )
     {
-      return new ATFloat( (float) i );
+      return new ATFloat( i );
     }
 
     static public explicit operator long( ATFloat f )
@@ -364,7 +364,7 @@ namespace GarteNo
 
     static public explicit operator ATFloat( System.Nullable<long> i )
     {
-      return ( ! i.HasValue ) ? new ATFloat( Null ) : new ATFloat( (float) i.Value );
+      return ( ! i.HasValue ) ? new ATFloat( Null ) : new ATFloat( i.Value );
     }
 
     static public explicit operator System.Nullable<long>( ATFloat f )

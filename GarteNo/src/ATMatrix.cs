@@ -962,7 +962,7 @@ namespace GarteNo
             // The host function's result is read as a float.
             return
                 (
-                ((ATVar)ABHost.CallFunction(EntryPoint, arguments)).GetFloat()
+                ABHost.CallFunction(EntryPoint, arguments).GetFloat()
                 );
         }
 
@@ -985,7 +985,7 @@ namespace GarteNo
 
             return
                 (
-                ((ATVar)ABHost.CallFunction(EntryPoint, arguments)).GetMatrix()
+                ABHost.CallFunction(EntryPoint, arguments).GetMatrix()
                 );
         }
 
@@ -1010,7 +1010,7 @@ namespace GarteNo
 
             return
                 (
-                ((ATVar)ABHost.CallFunction(EntryPoint, arguments)).GetMatrix()
+                ABHost.CallFunction(EntryPoint, arguments).GetMatrix()
                 );
         }
     }
