@@ -30,7 +30,6 @@ namespace GarteNo
         /// </example>
         public static void CategoryAddSymbol(string name, Category category, int index)
         {
-            ATVar fV;
             // Arguments go to the host by position: symbol name, then category, then index. The
             // enum is cast to float because the host takes numbers as floats.
             ATVar[] ArgV = new ATVar[] { 
@@ -40,7 +39,7 @@ namespace GarteNo
             };
             // The host's result is discarded, so the caller gets no signal of success or failure
             // from this wrapper.
-            fV = ABHost.CallFunction(FnCategoryAddSymbol, ArgV);
+            ABHost.CallFunction(FnCategoryAddSymbol, ArgV);
         }
 
         /// <summary>
@@ -61,7 +60,6 @@ namespace GarteNo
         /// </example>
         public static void CategoryAddSymbol(string name, float category, float index)
         {
-            ATVar fV;
             // This is the float overload. The argument order matches the enum overload, so both
             // reach the same host function with identical layouts.
             ATVar[] ArgV = new ATVar[] { 
@@ -70,7 +68,7 @@ namespace GarteNo
                 new ATVar( index ) 
             };
             // The result is discarded, as in the enum overload.
-            fV = ABHost.CallFunction(FnCategoryAddSymbol, ArgV);
+            ABHost.CallFunction(FnCategoryAddSymbol, ArgV);
         }
 
         /// <summary>
@@ -396,7 +394,6 @@ namespace GarteNo
         /// </example>
         public static void CategoryRemoveSymbol(string name, Category category, int index)
         {
-            ATVar fV;
             // The layout is the same as CategoryAddSymbol: symbol name, category, index.
             ATVar[] ArgV = new ATVar[] { 
                 new ATVar( name ), 
@@ -405,7 +402,7 @@ namespace GarteNo
             };
             // The result is discarded, so removing a symbol that is not in the category gives the
             // caller no distinct outcome.
-            fV = ABHost.CallFunction(FnCategoryRemoveSymbol, ArgV);
+            ABHost.CallFunction(FnCategoryRemoveSymbol, ArgV);
         }
 
         /// <summary>
@@ -426,13 +423,12 @@ namespace GarteNo
         /// </example>
         public static void CategoryRemoveSymbol(string name, float category, float index)
         {
-            ATVar fV;
             ATVar[] ArgV = new ATVar[] { 
                 new ATVar( name ), 
                 new ATVar( category ), 
                 new ATVar( index ) 
             };
-            fV = ABHost.CallFunction(FnCategoryRemoveSymbol, ArgV);
+            ABHost.CallFunction(FnCategoryRemoveSymbol, ArgV);
         }
 
         /// <summary>
@@ -451,7 +447,6 @@ namespace GarteNo
         /// <returns>No return value.</returns>
         public static void CategorySetName(string name, Category category, int index)
         {
-            ATVar fV;
             // The new name comes first, then category and index, matching the add and remove
             // calls.
             ATVar[] ArgV = new ATVar[] { 
@@ -461,7 +456,7 @@ namespace GarteNo
             };
             // The result is discarded, so an index outside the documented range is not reported
             // back.
-            fV = ABHost.CallFunction(FnCategorySetName, ArgV);
+            ABHost.CallFunction(FnCategorySetName, ArgV);
         }
 
         /// <summary>
@@ -480,13 +475,12 @@ namespace GarteNo
         /// <returns>No return value.</returns>
         public static void CategorySetName(string name, float category, float index)
         {
-            ATVar fV;
             ATVar[] ArgV = new ATVar[] { 
                 new ATVar( name ), 
                 new ATVar( category ), 
                 new ATVar( index ) 
             };
-            fV = ABHost.CallFunction(FnCategorySetName, ArgV);
+            ABHost.CallFunction(FnCategorySetName, ArgV);
         
         }
 
