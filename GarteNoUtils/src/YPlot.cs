@@ -103,9 +103,9 @@ namespace GarteNo.Utils
             }
 
             // Each bar gets the true or false colour depending on the bar's boolean value.
-            ATArray cString = AFTools.Iif(array, trueColor, falseColor);
+            ATArray colors = AFTools.Iif(array, trueColor, falseColor);
 
-            ColorRibbon(cString, plotName);
+            ColorRibbon(colors, plotName);
         }
 
         /// <summary>Вывести линию true - цвет истины, false - противоположный цвет.</summary>
@@ -128,9 +128,9 @@ namespace GarteNo.Utils
                 trueColor = Color.Red;
             }
 
-            ATArray cString = AFTools.Iif(array, trueColor, falseColor);
+            ATArray colors = AFTools.Iif(array, trueColor, falseColor);
 
-            ColorRibbon(cString, plotName);
+            ColorRibbon(colors, plotName);
         }
 
         /// <summary>Вывести линию цвета true - цвет истины, false - противоположный цвет.</summary>
@@ -148,9 +148,9 @@ namespace GarteNo.Utils
 
             // The background is chosen before ColorRibbon advances the row, so it matches this
             // ribbon's parity.
-            ATArray cString = AFTools.Iif(array, trueColor, RibbonBkColor());
+            ATArray colors = AFTools.Iif(array, trueColor, RibbonBkColor());
 
-            ColorRibbon(cString, plotName);
+            ColorRibbon(colors, plotName);
         }
 
         /// <summary>Вывести линию красный - истина, белый/серый - ложь.</summary>
@@ -161,9 +161,9 @@ namespace GarteNo.Utils
         public static void BoolRibbon(ATArray array, string plotName)
         {
             // Red for true over the alternating background for false.
-            ATArray cString = AFTools.Iif(array, Color.Red, RibbonBkColor());
+            ATArray colors = AFTools.Iif(array, Color.Red, RibbonBkColor());
 
-            ColorRibbon(cString, plotName);
+            ColorRibbon(colors, plotName);
         }
 
     }

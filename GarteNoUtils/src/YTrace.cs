@@ -36,7 +36,7 @@ namespace GarteNo.Utils
         /// <summary>AFL-переменная управления логированием.</summary>
         private static ATAfl aflLogLevel = new ATAfl("GarteNo_Utils_YTrace_LogLevel");
         /// <summary>AFL-переменная запоминающая выделение.</summary>
-        private static ATAfl aflIdent = new ATAfl("GarteNo.Utils.YTrace.Ident");
+        private static ATAfl aflIndent = new ATAfl("GarteNo.Utils.YTrace.Ident");
         /// <summary>AFL-переменная запоминающая строку вывода информации.</summary>
         private static ATAfl aflInfoRow = new ATAfl("GarteNo.Utils.YTrace.InfoRow");
         /// <summary>AFL-переменная запоминающая строку вывода сообщения об ошибке.</summary>
@@ -88,26 +88,26 @@ namespace GarteNo.Utils
 
         /// <summary>Вывод сообщения.</summary>
         /// <param name="message">Сообщение.</param>
-        /// <param name="ident">Признак выделения.</param>
-        private static void Write(string message, bool ident)
+        /// <param name="indent">Признак выделения.</param>
+        private static void Write(string message, bool indent)
         {
             // Массив цен
             ATArray ap = ABHost.GetStockArray(StockField.Close);
 
             // Запоминаем выделение
-            float shift = aflIdent.GetFloat(0);
+            float shift = aflIndent.GetFloat(0);
             // Padding is added only when nesting is above zero; otherwise the message starts right
             // after the prefix.
-            string ids = string.Empty;
-            if (ident && shift > 0)
+            string padding = string.Empty;
+            if (indent && shift > 0)
             {
                 // One space per level of nesting, at most 24.
-                ids = string.Empty.PadRight(((int)Math.Min(shift, 24)), ' ');
+                padding = string.Empty.PadRight(((int)Math.Min(shift, 24)), ' ');
             }
 
             // Each line carries the formula name, chart id and last close price; the last bar is
             // read from index Length-1.
-            AFMisc.Trace(" " + AFInfo.Name() + " " + AFMisc.GetChartId() + " " + ap[ap.Length-1].ToString("#####.####") + ": " + ids + message);
+            AFMisc.Trace(" " + AFInfo.Name() + " " + AFMisc.GetChartId() + " " + ap[ap.Length-1].ToString("#####.####") + ": " + padding + message);
         }
 
         /// <summary>Трассировка без выделения.</summary>
@@ -156,7 +156,7 @@ namespace GarteNo.Utils
                 Write("Call begin: " + functionName, true);
                 // Depth changes only while Trace logging is active, so changing the level between
                 // begin and end leaves begin and end unbalanced.
-                aflIdent.Set(aflIdent.GetFloat(0) + 1);
+                aflIndent.Set(aflIndent.GetFloat(0) + 1);
             }
         }
 
@@ -168,7 +168,7 @@ namespace GarteNo.Utils
             // begin line.
             if (IsLoggable(TraceLevel.Trace))
             {
-                aflIdent.Set(aflIdent.GetFloat(0) - 1);
+                aflIndent.Set(aflIndent.GetFloat(0) - 1);
                 Write("Call end: " + functionName, true);
             }
         }

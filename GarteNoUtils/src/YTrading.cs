@@ -108,10 +108,10 @@ namespace GarteNo.Utils
 
             if (barIntervalSec <= 0) return -1;
 
-            float nowDateNum1 = AFDate.Now(NowFormatNumber.YYMD);
+            float nowDateNum = AFDate.Now(NowFormatNumber.YYMD);
             float lastBarDateNum = AFTools.LastValue(AFDate.DateNum());
 
-            if (nowDateNum1 != lastBarDateNum) return -1;
+            if (nowDateNum != lastBarDateNum) return -1;
            
             // Its the same day so work out based on time difference..
             float nowSec = (float)DateTime.Now.TimeOfDay.TotalSeconds;

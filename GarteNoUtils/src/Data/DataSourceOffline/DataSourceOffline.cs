@@ -16,7 +16,7 @@ namespace GarteNo.Utils.Data.DataSourceOffline
         // Constants
 
         private const string LogSource = "GarteNo.Utils.Data.DataSourceOffline";
-        private const string LogCateory = "Error";
+        private const string LogCategory = "Error";
 
         // Class variables
 
@@ -165,7 +165,7 @@ namespace GarteNo.Utils.Data.DataSourceOffline
             }
             catch (Exception excp)
             {
-                DataSourceBase.DotNetLog(LogSource, LogCateory, excp.ToString());
+                DataSourceBase.DotNetLog(LogSource, LogCategory, excp.ToString());
             }
         }
 
@@ -223,7 +223,7 @@ namespace GarteNo.Utils.Data.DataSourceOffline
             }
             catch (Exception excp)
             {
-                DataSourceBase.DotNetLog(LogSource, LogCateory, excp.ToString());
+                DataSourceBase.DotNetLog(LogSource, LogCategory, excp.ToString());
             }
 
             return retVal;
@@ -278,7 +278,7 @@ namespace GarteNo.Utils.Data.DataSourceOffline
                 }
                 catch (Exception excp)
                 {
-                    DataSourceBase.DotNetLog(LogSource, LogCateory, excp.ToString());
+                    DataSourceBase.DotNetLog(LogSource, LogCategory, excp.ToString());
                 }
 
 
