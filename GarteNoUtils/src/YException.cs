@@ -47,7 +47,7 @@ namespace GarteNo.Utils
                 AFGraph.GfxSelectFont(YException.fontName, YException.fontSize, YException.fontWeight, 0, 0, 0);
 
                 // Выводим ошибку
-                AFGraph.GfxDrawText(message, (float)0, (float)0, chartWidth, chartHeight, GfxDrawTAlign.Title);
+                AFGraph.GfxDrawText(message, 0, 0, chartWidth, chartHeight, GfxDrawTAlign.Title);
             }
             catch(System.Exception e)
             {

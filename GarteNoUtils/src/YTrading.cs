@@ -65,7 +65,7 @@ namespace GarteNo.Utils
             //
             //        gracePeriodSec   ->   Grace period at start of bar to allow to process prior bar
 
-            if (gracePeriodSec == -1e10f) gracePeriodSec = 15;
+            if (gracePeriodSec == YFloat.FLOAT_NULL) gracePeriodSec = 15;
             
             
             float barIntervalSec = AFTimeFrame.Interval();

@@ -14,7 +14,7 @@ namespace GarteNo.Utils.Wrappers
         /// converter unchanged.
         /// </summary>
         [ABMethod]
-        [ABParameter(0, Type = ABParameterType.OptionalFloat, Default = -1e10f)]
+        [ABParameter(0, Type = ABParameterType.OptionalFloat, Default = YFloat.FLOAT_NULL)]
         unsafe public static ATVar YDTTimeNumToSec(int argNum, ATVar* args)
         {
             try 
@@ -31,7 +31,7 @@ namespace GarteNo.Utils.Wrappers
         /// Same default handling as YDTTimeNumToSec.
         /// </summary>
         [ABMethod]
-        [ABParameter(0, Type = ABParameterType.OptionalFloat, Default = -1e10f)]
+        [ABParameter(0, Type = ABParameterType.OptionalFloat, Default = YFloat.FLOAT_NULL)]
         unsafe public static ATVar YDTSecToTimeNum(int argNum, ATVar* args)
         {
             try 

@@ -29,8 +29,8 @@ namespace GarteNo.Utils.Wrappers
         [ABParameter(1, Type = ABParameterType.String, Description = "plotName")]
         [ABParameter(2, Type = ABParameterType.ArrayOrFloat, Description = "color")]
         [ABParameter(3, Type = ABParameterType.OptionalFloat, Description = "style", Default = 1)]
-        [ABParameter(4, Type = ABParameterType.OptionalFloat, Description = "min", Default = -1e10f)]
-        [ABParameter(5, Type = ABParameterType.OptionalFloat, Description = "max", Default = -1e10f)]
+        [ABParameter(4, Type = ABParameterType.OptionalFloat, Description = "min", Default = YFloat.FLOAT_NULL)]
+        [ABParameter(5, Type = ABParameterType.OptionalFloat, Description = "max", Default = YFloat.FLOAT_NULL)]
         [ABParameter(6, Type = ABParameterType.OptionalFloat, Description = "level", Default = 1)]
         unsafe public static ATVar YDebugPlot(int argNum, ATVar* args)
         {

@@ -42,7 +42,7 @@ namespace GarteNo.Utils.Wrappers
         [ABParameter(0, Type = ABParameterType.StaticArray, Description = "boolArray")]
         [ABParameter(1, Type = ABParameterType.String, Description = "plotName")]
         [ABParameter(2, Type = ABParameterType.OptionalFloat, Description = "trueColor", Default = (float)Color.Red)]
-        [ABParameter(3, Type = ABParameterType.OptionalFloat, Description = "falseColor", Default = -1e10f)]
+        [ABParameter(3, Type = ABParameterType.OptionalFloat, Description = "falseColor", Default = YFloat.FLOAT_NULL)]
         unsafe public static ATVar YPlotBoolRibbon(int argNum, ATVar* args)
         {
             try

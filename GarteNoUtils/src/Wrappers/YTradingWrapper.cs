@@ -39,7 +39,7 @@ namespace GarteNo.Utils.Wrappers
         /// A missing argument arrives as -1e10, which IsChartUptodate turns into 15 seconds.
         /// </summary>
         [ABMethod]
-        [ABParameter(0, Type = ABParameterType.OptionalFloat, Description = "gracePeriodSec", Default = -1e10f)]
+        [ABParameter(0, Type = ABParameterType.OptionalFloat, Description = "gracePeriodSec", Default = YFloat.FLOAT_NULL)]
         unsafe public static ATVar YTradingIsChartUptodate(int argNum, ATVar* args)
         {
             try 
