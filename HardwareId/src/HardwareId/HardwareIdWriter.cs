@@ -31,7 +31,7 @@ namespace HardwareId
 		{
 			LicenseManager.Validate(typeof(HardwareIdWriter));
 			string s = HardwareIdSource.mbsslIayTq(true, true, true, true, true, true);
-			bool showMessageBox = false;
+			bool quiet = false;
 
 			string file = Path.GetDirectoryName(Application.ExecutablePath)+"\\HardwareID.txt";
 			// Any argument other than "-q" is taken as the output path, so with several paths the
@@ -39,8 +39,8 @@ namespace HardwareId
 			for (int i=0; i<args.Length; i++)
 			{
 				// Setting this flag suppresses the confirmation dialog below.
-				if (args[i].ToString()=="-q")
-					showMessageBox = true;
+				if (args[i]=="-q")
+					quiet = true;
 				else
 					file = args[i];
 			}
@@ -64,7 +64,7 @@ namespace HardwareId
 
 			try
 			{
-				if (!showMessageBox)
+				if (!quiet)
 				{
 					MessageBox.Show("Hardware ID created in:" + Environment.NewLine + file, "Hardware ID", 
 						MessageBoxButtons.OK, MessageBoxIcon.Warning); 
