@@ -40,7 +40,7 @@ namespace GarteNo
 		private static readonly byte[] FnStatus = GarteNo.PlugIn.ABHost.StringToByteArray("STATUS");
 		private static readonly byte[] FnStudy = GarteNo.PlugIn.ABHost.StringToByteArray("STUDY");
 		private static readonly byte[] FnVersion = GarteNo.PlugIn.ABHost.StringToByteArray("VERSION");
-		private static readonly byte[] FnGetChatId = GarteNo.PlugIn.ABHost.StringToByteArray("GETCHARTID");
+		private static readonly byte[] FnGetChartId = GarteNo.PlugIn.ABHost.StringToByteArray("GETCHARTID");
 		private static readonly byte[] FnGetPerformanceCounter = GarteNo.PlugIn.ABHost.StringToByteArray("GETPERFORMANCECOUNTER");
 		private static readonly byte[] FnGetRTData = GarteNo.PlugIn.ABHost.StringToByteArray("GETRTDATA");
 		private static readonly byte[] FnGetRTDataForeign = GarteNo.PlugIn.ABHost.StringToByteArray("GETRTDATAFOREIGN");
@@ -717,7 +717,7 @@ namespace GarteNo
 		/// <returns>ID of currently selected chart pane.</returns>
 		public static float GetChartId()
 		{
-			return GarteNo.PlugIn.ABHost.CallFunction(FnGetChatId).GetFloat();
+			return GarteNo.PlugIn.ABHost.CallFunction(FnGetChartId).GetFloat();
 		}
 
 		public static float GetPerformanceCounter()
