@@ -46,9 +46,7 @@ namespace GarteNo
 
 		public static ATArray Correlation( ATArray array1, ATArray array2, float period )
 		{
-			byte[] fn = FnCorrelation;
-			
-			ATVar v = ABHost.CallFunction( fn, new ATVar( array1 ), new ATVar( array2 ), new ATVar( period ) );
+			ATVar v = ABHost.CallFunction( FnCorrelation, new ATVar( array1 ), new ATVar( array2 ), new ATVar( period ) );
 			// The result is read back with the length of array1, so array2 is assumed to have the
 			// same length.
 			return v.GetArray( array1.length );
@@ -57,10 +55,8 @@ namespace GarteNo
 
 		public static ATArray LinearReg( ATArray array, float period )
 		{
-			byte[] fn = FnLinearReg;
-			
 			ATVar v;
-			v = ABHost.CallFunction( fn, new ATVar( array ), new ATVar( period ) );
+			v = ABHost.CallFunction( FnLinearReg, new ATVar( array ), new ATVar( period ) );
 			return v.GetArray( array.length );
 		}
 
@@ -70,179 +66,141 @@ namespace GarteNo
 		/// </summary>
 		public static ATArray LinearReg( ATArray array, ATArray period )
 		{
-			byte[] fn = FnLinearReg;
-			
 			ATVar v;
-			v = ABHost.CallFunction( fn, new ATVar( array ), new ATVar( period ) );
+			v = ABHost.CallFunction( FnLinearReg, new ATVar( array ), new ATVar( period ) );
 			return v.GetArray( array.length );
 		}
 
 		public static ATArray LinRegIntercept( ATArray array, float period )
 		{
-			byte[] fn = FnLinRegIntercept;
-			
 			ATVar v;
-			v = ABHost.CallFunction( fn, new ATVar( array ), new ATVar( period ) );
+			v = ABHost.CallFunction( FnLinRegIntercept, new ATVar( array ), new ATVar( period ) );
 			return v.GetArray( array.length );
 		}
 
 		public static ATArray LinRegIntercept( ATArray array, ATArray period )
 		{
-			byte[] fn = FnLinRegIntercept;
-			
 			ATVar v;
-			v = ABHost.CallFunction( fn, new ATVar( array ), new ATVar( period ) );
+			v = ABHost.CallFunction( FnLinRegIntercept, new ATVar( array ), new ATVar( period ) );
 			return v.GetArray( array.length );
 		}
 
 		public static ATArray LinRegSlope( ATArray array, float period )
 		{
-			byte[] fn = FnLinRegSlope;
-			
 			ATVar v;
-			v = ABHost.CallFunction( fn, new ATVar( array ), new ATVar( period ) );
+			v = ABHost.CallFunction( FnLinRegSlope, new ATVar( array ), new ATVar( period ) );
 			return v.GetArray( array.length );
 		}
 
 		public static ATArray LinRegSlope( ATArray array, ATArray period )
 		{
-			byte[] fn = FnLinRegSlope;
-			
 			ATVar v;
-			v = ABHost.CallFunction( fn, new ATVar( array ), new ATVar( period ) );
+			v = ABHost.CallFunction( FnLinRegSlope, new ATVar( array ), new ATVar( period ) );
 			return v.GetArray( array.length);
 		}
 
 		public static ATArray Median( ATArray array, float period )
 		{
-			byte[] fn = FnMedian;
-			
 			ATVar v;
-			v = ABHost.CallFunction( fn, new ATVar( array ), new ATVar( period ) );
+			v = ABHost.CallFunction( FnMedian, new ATVar( array ), new ATVar( period ) );
 			return v.GetArray( array.length );
 		}
 
 		public static ATArray MTRandomA( float seed )
 		{
-			byte[] fn = FnMTRandomA;
-			
 			int arraySize;
 			ATVar v;
 			// Nothing of the input fixes the output length here, so the host reports it through
 			// arraySize and that count sizes the returned array.
-			v = ABHost.CallFunction( fn, out arraySize, new ATVar( seed ) );
+			v = ABHost.CallFunction( FnMTRandomA, out arraySize, new ATVar( seed ) );
 			return v.GetArray( arraySize );
 		}
 
 		public static ATArray MTRandomA()
 		{
-			byte[] fn = FnMTRandomA;
-			
 			int arraySize;
 			ATVar v;
 			// With no seed given, -1e10f is passed in the seed slot instead; MTRandomA, MTRandom
 			// and Random all use this same value, so any change must be made in every overload.
-			v = ABHost.CallFunction( fn, out arraySize, new ATVar( ATFloat.Null ) );
+			v = ABHost.CallFunction( FnMTRandomA, out arraySize, new ATVar( ATFloat.Null ) );
 			return v.GetArray( arraySize );
 		}
 
 		public static float MTRandom(  float seed )
 		{
-			byte[] fn = FnMTRandom;
-			
-			ATVar v = ABHost.CallFunction( fn, new ATVar( seed ) );
+			ATVar v = ABHost.CallFunction( FnMTRandom, new ATVar( seed ) );
 			// MTRandom returns one float read from the result, not an array.
 			return v.GetFloat();		
 		}
 
 		public static float MTRandom()
 		{
-			byte[] fn = FnMTRandom;
-			
-			ATVar v = ABHost.CallFunction( fn, new ATVar( ATFloat.Null ) );
+			ATVar v = ABHost.CallFunction( FnMTRandom, new ATVar( ATFloat.Null ) );
 			return v.GetFloat();		
 		}
 
 		public static ATArray Percentile( ATArray array, float period, float rank )
 		{
-			byte[] fn = FnPercentile;
-			
 			ATVar v;
-			v = ABHost.CallFunction( fn, new ATVar( array ), new ATVar( period ), new ATVar( rank ) );
+			v = ABHost.CallFunction( FnPercentile, new ATVar( array ), new ATVar( period ), new ATVar( rank ) );
 			return v.GetArray( array.length );
 		}
 
 		public static ATArray Percentile( ATArray array, float period )
 		{
-			byte[] fn = FnPercentile;
-			
 			ATVar v;
 			// With no rank, 50 is sent as the rank, so this overload asks the host for the same
 			// result as Percentile( array, period, 50 ).
-			v = ABHost.CallFunction( fn, new ATVar( array ), new ATVar( period ), new ATVar( 50) );
+			v = ABHost.CallFunction( FnPercentile, new ATVar( array ), new ATVar( period ), new ATVar( 50) );
 			return v.GetArray( array.length );
 		}
 
 		public static ATArray Random( float seed )
 		{
-			byte[] fn = FnRandom;
-			
 			int arraySize;
-			ATVar v = ABHost.CallFunction( fn, out arraySize, new ATVar( seed ) );
+			ATVar v = ABHost.CallFunction( FnRandom, out arraySize, new ATVar( seed ) );
 			return v.GetArray( arraySize );
 		}
 
 		public static ATArray Random()
 		{
-			byte[] fn = FnRandom;
-			
 			int arraySize;
-			ATVar v = ABHost.CallFunction( fn, out arraySize, new ATVar( ATFloat.Null ) );
+			ATVar v = ABHost.CallFunction( FnRandom, out arraySize, new ATVar( ATFloat.Null ) );
 			return v.GetArray( arraySize );
 		}
 
 		public static ATArray StdErr( ATArray array, float period )
 		{
-			byte[] fn = FnStdErr;
-			
 			ATVar v;
-			v = ABHost.CallFunction( fn, new ATVar( array ), new ATVar( period ) );
+			v = ABHost.CallFunction( FnStdErr, new ATVar( array ), new ATVar( period ) );
 			return v.GetArray( array.length );
 		}
 
 		public static ATArray StdErr( ATArray array, ATArray period )
 		{
-			byte[] fn = FnStdErr;
-			
 			ATVar v;
-			v = ABHost.CallFunction( fn, new ATVar( array ), new ATVar( period ) );
+			v = ABHost.CallFunction( FnStdErr, new ATVar( array ), new ATVar( period ) );
 			return v.GetArray( array.length );
 		}
 
 		public static ATArray StDev( ATArray array, float period )
 		{
-			byte[] fn = FnStDev;
-			
 			ATVar v;
-			v = ABHost.CallFunction( fn, new ATVar( array ), new ATVar( period ) );
+			v = ABHost.CallFunction( FnStDev, new ATVar( array ), new ATVar( period ) );
 			return v.GetArray( array.length );
 		}
 
 		public static ATArray Tsf( ATArray array, float period )
 		{
-			byte[] fn = FnTsf;
-			
 			ATVar v;
-			v = ABHost.CallFunction( fn, new ATVar( array ), new ATVar( period ) );
+			v = ABHost.CallFunction( FnTsf, new ATVar( array ), new ATVar( period ) );
 			return v.GetArray( array.length );
 		}
 
 		public static ATArray Tsf( ATArray array, ATArray period )
 		{
-			byte[] fn = FnTsf;
-			
 			ATVar v;
-			v = ABHost.CallFunction( fn, new ATVar( array ), new ATVar( period ) );
+			v = ABHost.CallFunction( FnTsf, new ATVar( array ), new ATVar( period ) );
 			return v.GetArray( array.length );
 		}
 
