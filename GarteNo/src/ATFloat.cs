@@ -71,9 +71,8 @@ namespace GarteNo
     {
       // Formatting goes through the host so the output does not depend on regional settings. It
       // needs PlugIn.ABHost to be available.
-      byte[] code = AFStr.FnStrFormat;
       ATVar atNum;
-      atNum = PlugIn.ABHost.CallFunction( code, new ATVar( AFStr.DefaultFormat ), new ATVar( this.Value ), ATVar.None, ATVar.None,
+      atNum = PlugIn.ABHost.CallFunction( AFStr.FnStrFormat, new ATVar( AFStr.DefaultFormat ), new ATVar( this.Value ), ATVar.None, ATVar.None,
                      ATVar.None, ATVar.None, ATVar.None, ATVar.None,
                      ATVar.None, ATVar.None, ATVar.None, ATVar.None,
                      ATVar.None, ATVar.None, ATVar.None, ATVar.None,
@@ -154,9 +153,8 @@ namespace GarteNo
     public static string ToString( float f )
     {
       // Convert float to string ignoring any regional settings
-      byte[] code = AFStr.FnStrFormat;
       ATVar atNum;
-      atNum = PlugIn.ABHost.CallFunction( code, new ATVar( AFStr.DefaultFormat ), new ATVar( f ), ATVar.None, ATVar.None,
+      atNum = PlugIn.ABHost.CallFunction( AFStr.FnStrFormat, new ATVar( AFStr.DefaultFormat ), new ATVar( f ), ATVar.None, ATVar.None,
         ATVar.None, ATVar.None, ATVar.None, ATVar.None,
         ATVar.None, ATVar.None, ATVar.None, ATVar.None,
         ATVar.None, ATVar.None, ATVar.None, ATVar.None,
