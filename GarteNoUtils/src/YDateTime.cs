@@ -63,10 +63,10 @@ namespace GarteNo.Utils
                 // Fractions of a second are truncated.
                 int intSeconds = (int)seconds;
                 int hour = intSeconds / 3600;
-                int mintues = (intSeconds - hour * 3600) / 60;
-                int rm = intSeconds - hour * 3600 - mintues * 60;
+                int minutes = (intSeconds - hour * 3600) / 60;
+                int rm = intSeconds - hour * 3600 - minutes * 60;
                 // For example, 52205 gives hour 14, minutes 30 and 5 left over, so 143005.
-                return (hour * 10000 + mintues * 100 + rm);
+                return (hour * 10000 + minutes * 100 + rm);
             }
         }
 
