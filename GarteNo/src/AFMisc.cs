@@ -1652,10 +1652,10 @@ namespace GarteNo
 		}
 
 		/// <summary>Provides output to the runtime errors window.</summary>
-		/// <param name="mesaage">Error to be placed into runtime errors window.</param>
-		public static void Error(string mesaage)
+		/// <param name="message">Error to be placed into runtime errors window.</param>
+		public static void Error(string message)
 		{
-			GarteNo.PlugIn.ABHost.CallFunction(FnError, new ATVar(mesaage));
+			GarteNo.PlugIn.ABHost.CallFunction(FnError, new ATVar(message));
 		}
 
 		public static string GetFormulaPath()

@@ -286,9 +286,9 @@ namespace GarteNo
 			
 			return ret.GetFloat();
 		}
-		public static float ParamTrigger(string name, string buttomText)
+		public static float ParamTrigger(string name, string buttonText)
 		{
-			ATVar ret = ABHost.CallFunction(FnParamTrigger, new ATVar(name), new ATVar(buttomText));
+			ATVar ret = ABHost.CallFunction(FnParamTrigger, new ATVar(name), new ATVar(buttonText));
 
 			return ret.GetFloat();
 		}
